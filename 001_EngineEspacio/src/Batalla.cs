@@ -61,7 +61,7 @@ namespace EngineEspacio
         int cargaArma;
         SelectorBatalla selector;
         Texture2D tTerrenoValido;
-        CameraBatalla camera;
+        CameraEspacio camera;
         SpriteBatch spriteBatch;
         /// <summary>
         /// Gamepad states from the previous Update. The Boto* helpers compare against them, so a
@@ -148,7 +148,7 @@ namespace EngineEspacio
             unidadEnemiga = null;
             posicionOriginal = Vector2.Zero;
             // 128 is the same value as anchuraCasilla.
-            camera = new CameraBatalla(tamañoTableroX, tamañoTableroY, 128);
+            camera = new CameraEspacio(tamañoTableroX, tamañoTableroY, 128);
             selector.Posicion = Vector2.Zero;
             textoLCD = "";
             tipoArma = Arma.nula;
@@ -1289,7 +1289,7 @@ namespace EngineEspacio
         /// </summary>
         private void DrawMenu()
         {
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.FrontToBack,SaveStateMode.None);
+            spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.AlphaBlend);
             spriteBatch.Draw(tMenu, new Vector2(0, 720-tMenu.Height), null, Color.White, 0, Vector2.Zero, 1, SpriteEffects.None, 0.96f);
             spriteBatch.Draw(tFondoLCD, new Vector2(439,538), null, Color.White, 0, Vector2.Zero, 1, SpriteEffects.None, 0.98f);
             // The power bar width scales 0 to 200 charge onto 0 to 319 pixels. For example, charge
@@ -1345,7 +1345,7 @@ namespace EngineEspacio
         /// </summary>
         public void DrawMovimiento()
         {
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.FrontToBack,SaveStateMode.None, camera.Transformacion);
+            spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.AlphaBlend, null, null, null, null, camera.Transformacion);
             
             this.fondoBatalla.Draw(spriteBatch);
             

@@ -2946,7 +2946,7 @@ namespace EngineEspacio
         /// </summary>
         private void DrawMenu(SpriteBatch spriteBatch)
         {
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.BackToFront, SaveStateMode.None);
+            spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.AlphaBlend);
             spriteBatch.Draw(menu, new Vector2((float)(1280 - menu.Width), 0), null, Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.9f);
 
             spriteBatch.DrawString(gestorRecursos.recursosFuentes.TextoLCD, jugadorActual.Creditos.ToString(), new Vector2(1280 - menu.Width + 50, 460), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.8f);
@@ -3018,7 +3018,7 @@ namespace EngineEspacio
         /// </summary>
         private void DrawPartida(SpriteBatch spriteBatch)
         {
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.BackToFront, SaveStateMode.None, camera.Transformacion);
+            spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.AlphaBlend, null, null, null, null, camera.Transformacion);
             fondo.Draw(spriteBatch, camera.PosicioActual);
             // Large selector frame on planet cells to match the 2x2 planet art.
             if (this.tablero[(int)selector.Posicion.X, (int)selector.Posicion.Y] == TipoCasilla.planeta || this.tablero[(int)selector.Posicion.X, (int)selector.Posicion.Y] == TipoCasilla.unidadplaneta)

@@ -115,7 +115,7 @@ namespace MARVELOUS_GALAXY
         {
             jugadorHumano = true;
 
-            jugador1 = new Jugador("Player1", p1, new Color(253, 46, 65), Jugador.TipoJugador.Humano);
+            jugador1 = new Jugador("Player1", p1, new Color(253, 46, 65), Jugador.TipoJugador.humano);
             jugador2 = null;
 
             // Five placeholder NAVE1 ships, so Draw has thumbnails for player 1 before any choice
@@ -163,7 +163,7 @@ namespace MARVELOUS_GALAXY
                         // CPU's ships.
                         if (!jugadorHumano)
                         {
-                            jugador2 = new Jugador(jugador2CPU, jugador1.IndiceJugador, new Color(178, 227, 241), Jugador.TipoJugador.CPU);
+                            jugador2 = new Jugador(jugador2CPU, jugador1.IndiceJugador, new Color(178, 227, 241), Jugador.TipoJugador.xbox);
                         }
                         // A human opponent leaves jugador2 null here, and elegirControl waits for
                         // a Start press.
@@ -179,19 +179,19 @@ namespace MARVELOUS_GALAXY
                     {
                         if (GamePad.GetState(PlayerIndex.One).Buttons.Start == ButtonState.Pressed && GamePad.GetState(PlayerIndex.One).IsConnected)
                         {
-                            jugador2 = new Jugador(jugador2Nombre, PlayerIndex.One, new Color(178, 227, 241), Jugador.TipoJugador.Humano);
+                            jugador2 = new Jugador(jugador2Nombre, PlayerIndex.One, new Color(178, 227, 241), Jugador.TipoJugador.humano);
                         }
                         if (GamePad.GetState(PlayerIndex.Two).Buttons.Start == ButtonState.Pressed && GamePad.GetState(PlayerIndex.Two).IsConnected)
                         {
-                            jugador2 = new Jugador(jugador2Nombre, PlayerIndex.Two, new Color(178, 227, 241), Jugador.TipoJugador.Humano);
+                            jugador2 = new Jugador(jugador2Nombre, PlayerIndex.Two, new Color(178, 227, 241), Jugador.TipoJugador.humano);
                         }
                         if (GamePad.GetState(PlayerIndex.Three).Buttons.Start == ButtonState.Pressed && GamePad.GetState(PlayerIndex.Three).IsConnected)
                         {
-                            jugador2 = new Jugador(jugador2Nombre, PlayerIndex.Three, new Color(178, 227, 241), Jugador.TipoJugador.Humano);
+                            jugador2 = new Jugador(jugador2Nombre, PlayerIndex.Three, new Color(178, 227, 241), Jugador.TipoJugador.humano);
                         }
                         if (GamePad.GetState(PlayerIndex.Four).Buttons.Start == ButtonState.Pressed && GamePad.GetState(PlayerIndex.Four).IsConnected)
                         {
-                            jugador2 = new Jugador(jugador2Nombre, PlayerIndex.Four, new Color(178, 227, 241), Jugador.TipoJugador.Humano);
+                            jugador2 = new Jugador(jugador2Nombre, PlayerIndex.Four, new Color(178, 227, 241), Jugador.TipoJugador.humano);
                         }
                     }
                     else
@@ -777,7 +777,7 @@ namespace MARVELOUS_GALAXY
                     // After the battle reports Ganado, a fresh press of X, B, A, Y or Start on
                     // either pad closes the screen. With a CPU opponent both checks read the same
                     // pad.
-                    if (batalla.Estado == Batalla.EstadoBatalla.Ganado)
+                    if (batalla.Estado == Batalla.EstadoBatalla.finalizada)
                     {
                         if (GamePad.GetState(jugador1.IndiceJugador).IsButtonDown(Buttons.X) && gamePad1.IsButtonUp(Buttons.X) ||
                             GamePad.GetState(jugador1.IndiceJugador).IsButtonDown(Buttons.B) && gamePad1.IsButtonUp(Buttons.B) ||
@@ -1066,7 +1066,7 @@ namespace MARVELOUS_GALAXY
                     break;
                 case EstadoCreadorBatalla.luchando:
                     batalla.Draw();
-                    if (batalla.Estado == Batalla.EstadoBatalla.Ganado)
+                    if (batalla.Estado == Batalla.EstadoBatalla.finalizada)
                     {
                         // The winner is read from the owner of the first unit left in
                         // batalla.Unidades. The loop always stops after that first unit.

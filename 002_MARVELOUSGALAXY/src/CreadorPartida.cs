@@ -86,7 +86,7 @@ namespace MARVELOUS_GALAXY
         /// </summary>
         public void Inicializar(PlayerIndex p1)
         {
-            jugador = new Jugador("Player", p1, new Color(253, 46, 65), Jugador.TipoJugador.Jugador);
+            jugador = new Jugador("Player", p1, new Color(253, 46, 65), Jugador.TipoJugador.humano);
             jugador1 = jugador;
             jugador2 = null;
             jugador3 = null;
@@ -103,7 +103,7 @@ namespace MARVELOUS_GALAXY
             planetas = new List<Planeta>();
             agujeros = new List<AgujeroNegro>();
             estaciones = new List<EstacionEspacial>();
-            tipoPartida = Partida.TipoPartida.campaña;
+            tipoPartida = Partida.TipoPartida.singlePlayer;
         }
         /// <summary>
         /// Setup with a list of players. The first four entries fill jugador1..jugador4 in list
@@ -133,7 +133,7 @@ namespace MARVELOUS_GALAXY
             }
             // The controller is a new Jugador on `p1`, not one of the listed players. Only this
             // gamepad drives the selection screen.
-            jugador = new Jugador("Player", p1, new Color(253, 46, 65), Jugador.TipoJugador.Jugador);
+            jugador = new Jugador("Player", p1, new Color(253, 46, 65), Jugador.TipoJugador.humano);
             pad = GamePad.GetState(jugador.IndiceJugador);
             elemento = ElementoSeleccionado.mapa1;
             tipo = TipoMapa.pequeño;
@@ -144,7 +144,7 @@ namespace MARVELOUS_GALAXY
             planetas = new List<Planeta>();
             agujeros = new List<AgujeroNegro>();
             estaciones = new List<EstacionEspacial>();
-            tipoPartida = Partida.TipoPartida.duelo;
+            tipoPartida = Partida.TipoPartida.multiPlayer;
         }
 
         /// <summary>
@@ -1058,7 +1058,7 @@ namespace MARVELOUS_GALAXY
                     partida.Update(gameTime);
                     // Copies the match result into this screen's own state. `terminado` does
                     // nothing more in Update or Draw.
-                    if (partida.estadoPartida == Partida.EstadoPartida.terminado)
+                    if (partida.estadoPartida == Partida.EstadoPartida.modoTerminado)
                     {
                         Estado = EstadoPartida.terminado;
                     }
