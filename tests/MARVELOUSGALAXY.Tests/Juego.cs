@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using Microsoft.Xna.Framework;
 using MARVELOUS_GALAXY;
 using Xunit;
@@ -15,6 +17,51 @@ namespace MARVELOUSGALAXY.Tests
     /// </summary>
     class Juego : GameComponent
     {
+        /// <summary>
+        /// MonoGame no arranca un segundo Game en el mismo proceso (el GLX de Mesa cae al abrir de
+        /// nuevo la pantalla), asi que cada test que juega corre su cuerpo en un proceso hijo de
+        /// este ensamblado, y falla con la salida del hijo si el hijo falla.
+        /// </summary>
+        public static void EnSuProceso(object prueba, Action cuerpo, [CallerMemberName] string metodo = null)
+        {
+            string nombre = prueba.GetType().FullName + "." + metodo;
+            if (Environment.GetEnvironmentVariable("PRUEBA_HIJA") == nombre)
+            {
+                cuerpo();
+                return;
+            }
+            ProcessStartInfo psi = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
+            psi.ArgumentList.Add(typeof(Juego).Assembly.Location);
+            psi.Environment["PRUEBA_HIJA"] = nombre;
+            using (Process p = Process.Start(psi))
+            {
+                var error = p.StandardError.ReadToEndAsync();
+                string salida = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                Assert.True(p.ExitCode == 0, salida + error.Result);
+            }
+        }
+
+        /// <summary>
+        /// Entrada del proceso hijo: invoca el test nombrado en PRUEBA_HIJA.
+        /// </summary>
+        static int Main()
+        {
+            string nombre = Environment.GetEnvironmentVariable("PRUEBA_HIJA");
+            int punto = nombre.LastIndexOf('.');
+            Type tipo = typeof(Juego).Assembly.GetType(nombre.Substring(0, punto));
+            try
+            {
+                tipo.GetMethod(nombre.Substring(punto + 1)).Invoke(Activator.CreateInstance(tipo), null);
+                return 0;
+            }
+            catch (TargetInvocationException e)
+            {
+                Console.WriteLine(e.InnerException);
+                return 1;
+            }
+        }
+
         public readonly Game1 Game1;
         public readonly MandoVirtual.MandoVirtual Mando;
         public readonly List<string> Estados = new List<string>();
