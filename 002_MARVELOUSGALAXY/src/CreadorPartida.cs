@@ -1058,7 +1058,7 @@ namespace MARVELOUS_GALAXY
                     partida.Update(gameTime);
                     // Copies the match result into this screen's own state. `terminado` does
                     // nothing more in Update or Draw.
-                    if (partida.estadoPartida == Partida.EstadoPartida.modoTerminado)
+                    if (partida.estadoPartida == Partida.EstadoPartida.off)
                     {
                         Estado = EstadoPartida.terminado;
                     }
