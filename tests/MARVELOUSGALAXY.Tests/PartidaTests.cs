@@ -1,0 +1,217 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using EngineEspacio;
+using Xunit;
+
+namespace MARVELOUSGALAXY.Tests
+{
+    /// <summary>
+    /// Partida de un jugador y multijugador en el mapa pequeño 1, jugadas con los mandos virtuales.
+    /// </summary>
+    public class PartidaTests
+    {
+        /// <summary>
+        /// Del titulo a la eleccion de mapa de un jugador.
+        /// </summary>
+        const string AUnJugador = "500 3 A\n4000 1 Start\n1000 1 A\n";
+        /// <summary>
+        /// Crea el mapa pequeño 1 con Start y fabrica una NAVE1 en el planeta propio (2,2): sube
+        /// la fabrica a nivel 1 y fabrica; al salir la unidad queda en el planeta.
+        /// </summary>
+        const string ConUnidad = AUnJugador + @"
+1000 1 Start
+1500 1 Y
+500 1 DPadRight
+500 1 A
+500 1 A
+500 1 Y
+500 1 A
+500 1 B
+500 1 B
+";
+
+        static Partida LaPartida(Juego j) { return (Partida)j["creadorPartida.partida"]; }
+        static Jugador Actual(Juego j) { return (Jugador)Juego.Campo(LaPartida(j), "jugadorActual"); }
+        static List<Unidad> Unidades(Juego j) { return (List<Unidad>)Juego.Campo(LaPartida(j), "listaUnidades"); }
+
+        [Fact]
+        public void ElegirMapa_TamañosYMapasSeQuedanEnSusLimitesYBackVuelveAlMenu()
+        {
+            Juego.EnSuProceso(this, () =>
+            {
+                List<string> seleccion = new List<string>();
+                Juego j = Juego.Jugar(AUnJugador + @"
+1000 1 DPadDown
+300 1 DPadDown
+300 1 DPadDown
+300 1 DPadDown
+300 1 DPadDown
+300 1 RightShoulder
+300 1 DPadRight
+300 1 DPadRight
+300 1 DPadUp
+300 1 LeftShoulder
+300 1 Back", 20, x =>
+                {
+                    if (x.Estado == "partida")
+                    {
+                        string s = x["creadorPartida.tipo"] + "/" + x["creadorPartida.elemento"];
+                        if (seleccion.Count == 0 || seleccion.Last() != s)
+                            seleccion.Add(s);
+                    }
+                    return x.Mando.Terminado;
+                });
+                Assert.Equal(new[] { "pequeño/mapa1", "pequeño/mapa2", "pequeño/mapa3", "pequeño/mapa4", "pequeño/mapa5", "mediano/mapa1", "grande/mapa1", "mediano/mapa1" }, seleccion);
+                Assert.Equal("menuPrincipal", j.Estado);
+            });
+        }
+
+        [Fact]
+        public void Planeta_LaFabricaSubeDeNivelYFabricaUnaNaveQueSeMuevePagandoSuDistancia()
+        {
+            Juego.EnSuProceso(this, () =>
+            {
+                int planetas = 0, asteroides = 0;
+                Juego j = Juego.Jugar(ConUnidad + @"
+1000 1 A
+300 1 DPadRight
+300 1 DPadRight
+300 1 DPadRight
+300 1 DPadRight
+300 1 A", 30, x =>
+                {
+                    if (x.Estado == "partida" && planetas == 0 && x["creadorPartida.Estado"].ToString() == "jugando")
+                    {
+                        planetas = ((List<Planeta>)Juego.Campo(LaPartida(x), "listaPlanetas")).Count;
+                        asteroides = ((List<Asteroide>)Juego.Campo(LaPartida(x), "listaAsteroides")).Count;
+                    }
+                    return x.Mando.Terminado;
+                });
+                Assert.Equal(5, planetas);
+                Assert.Equal(12, asteroides);
+                // Fabrica a nivel 1: 2000 creditos y 500 de metal; NAVE1: 5000 y 1000.
+                Assert.Equal(3000, Actual(j).Creditos);
+                Assert.Equal(500, Actual(j).Metal);
+                Unidad u = Unidades(j).Single();
+                Assert.Equal(Unidad.TipoUnidad.Normal, u.Tipo);
+                // Al salir del planeta (2x2) la derecha salta su segunda casilla: (2,2) a (7,2)
+                // son 5 casillas de Manhattan, todo el movimiento del turno.
+                Assert.Equal(new Vector2(7, 2), u.PosicionEXT);
+                Assert.Equal(0, u.MovimientoRestante);
+                Assert.Equal(Partida.TipoCasilla.unidad, ((Partida.TipoCasilla[,])Juego.Campo(LaPartida(j), "tablero"))[7, 2]);
+            });
+        }
+
+        [Fact]
+        public void TurnoYEstacion_PasarPagaLasRentasYDevuelveElMovimientoLaEstacionDaSuPremioYRendirseAcaba()
+        {
+            Juego.EnSuProceso(this, () =>
+            {
+                int creditos = 0, metal = 0, movimiento = 0, tecnologia = 0;
+                Jugador estacion = null;
+                Juego j = Juego.Jugar(ConUnidad + @"
+1000 1 A
+300 1 DPadRight
+300 1 DPadRight
+300 1 DPadRight
+300 1 DPadRight
+300 1 A
+1000 1 Start
+1000 1 A
+1000 1 A
+300 1 DPadRight
+300 1 DPadRight
+300 1 DPadRight
+300 1 DPadDown
+300 1 A
+1000 1 DPadRight
+500 1 A
+1000 1 Start
+500 1 Back
+2000 1 A", 50, x =>
+                {
+                    if (x.Estado == "partida" && x["creadorPartida.Estado"].ToString() == "jugando" && LaPartida(x).estadoPartida == Partida.EstadoPartida.modoPasTurno && Unidades(x).Count == 1)
+                    {
+                        creditos = Actual(x).Creditos;
+                        metal = Actual(x).Metal;
+                        movimiento = Unidades(x)[0].MovimientoRestante;
+                        tecnologia = Actual(x).TecnologiaOfensiva;
+                        estacion = ((List<EstacionEspacial>)Juego.Campo(LaPartida(x), "listaEstaciones")).Single(e => e.Posicion == new Vector2(10, 3)).Propietario;
+                    }
+                    return x.Mando.Terminado;
+                });
+                // Planeta de metal inicial: banco 5 * 175 creditos y mina 3 * 125 de metal.
+                Assert.Equal(3000 + 875, creditos);
+                Assert.Equal(500 + 375, metal);
+                // (7,2) a la estacion (10,3) cuesta 4 de los 5 devueltos al pasar el turno.
+                Assert.Equal(1, movimiento);
+                Assert.Equal(1, tecnologia);
+                Assert.Equal("Player", estacion.Nombre);
+                Assert.Equal(2, ((GestorTurnos)Juego.Campo(LaPartida(j), "gestor")).NumeroTurno);
+                Assert.False((bool)Juego.Campo(LaPartida(j), "partidaGanada"));
+                Assert.Equal("creditos", j.Estado);
+            });
+        }
+
+        [Fact]
+        public void FinDePartida_ElJugadorGanaCuandoLaCPUNoTienePlanetas()
+        {
+            Juego.EnSuProceso(this, () =>
+            {
+                Juego.Jugar(AUnJugador + "1000 1 Start\n", 10, x =>
+                {
+                    if (!x.Mando.Terminado || x["creadorPartida.Estado"].ToString() != "jugando")
+                        return false;
+                    Partida p = LaPartida(x);
+                    MethodInfo comprobar = typeof(Partida).GetMethod("ComprobarFinalPartida", BindingFlags.Instance | BindingFlags.NonPublic);
+                    comprobar.Invoke(p, null);
+                    Assert.Equal(Partida.EstadoPartida.movLibre, p.estadoPartida);
+                    foreach (Planeta pl in (List<Planeta>)Juego.Campo(p, "listaPlanetas"))
+                        pl.Propietario = Actual(x);
+                    comprobar.Invoke(p, null);
+                    Assert.Equal(Partida.EstadoPartida.modoTerminado, p.estadoPartida);
+                    Assert.True((bool)Juego.Campo(p, "partidaGanada"));
+                    return true;
+                });
+            });
+        }
+
+        [Fact]
+        public void Multijugador_SeUnenDosMandosLosTurnosRotanYAlRendirseUnoGanaElOtro()
+        {
+            Juego.EnSuProceso(this, () =>
+            {
+                List<string> turnos = new List<string>();
+                Juego j = Juego.Jugar("500 3 A\n4000 1 Start\n1000 1 DPadRight\n500 1 A\n" + @"
+1000 2 Start
+500 1 Start
+1000 1 Start
+1500 1 Start
+500 1 A
+1000 2 Start
+500 2 A
+1000 1 Start
+500 1 A
+1000 2 Start
+500 2 Back
+2000 1 A", 40, x =>
+                {
+                    if (x.Estado == "partida" && x["creadorPartida.Estado"].ToString() == "jugando" && LaPartida(x).estadoPartida == Partida.EstadoPartida.movLibre)
+                    {
+                        string t = Actual(x).Nombre + "/" + ((SelectorEspacio)Juego.Campo(LaPartida(x), "selector")).Propietario.IndiceJugador;
+                        if (turnos.Count == 0 || turnos.Last() != t)
+                            turnos.Add(t);
+                    }
+                    return x.Mando.Terminado;
+                });
+                Assert.Equal(new[] { "Player 1/One", "Player 2/Two", "Player 1/One", "Player 2/Two" }, turnos);
+                Partida p = LaPartida(j);
+                Assert.Equal(Partida.TipoPartida.multiPlayer, Juego.Campo(p, "tipoPartida"));
+                Assert.Equal(new[] { "Player 1" }, ((GestorTurnos)Juego.Campo(p, "gestor")).Jugadores.Select(x => x.Nombre));
+                Assert.Equal("creditos", j.Estado);
+            });
+        }
+    }
+}
