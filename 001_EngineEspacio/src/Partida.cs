@@ -1790,7 +1790,6 @@ namespace EngineEspacio
             estacionActual.UpdateInterior(gameTime, this.jugadorActual.IndiceJugador);
             if (BotoA())
             {
-                estacionActual.ActualizarJugador();
                 estadoPartida = EstadoPartida.movLibre;
                 estacionActual = null;
             }            

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -129,29 +130,116 @@ namespace MARVELOUSGALAXY.Tests
 1000 1 DPadRight
 500 1 A
 1000 1 Start
+500 1 A
+1000 1 Start
 500 1 Back
 2000 1 A", 50, x =>
                 {
-                    if (x.Estado == "partida" && x["creadorPartida.Estado"].ToString() == "jugando" && LaPartida(x).estadoPartida == Partida.EstadoPartida.modoPasTurno && Unidades(x).Count == 1)
+                    if (x.Estado == "partida" && x["creadorPartida.Estado"].ToString() == "jugando" && LaPartida(x).estadoPartida == Partida.EstadoPartida.modoPasTurno)
                     {
-                        creditos = Actual(x).Creditos;
-                        metal = Actual(x).Metal;
-                        movimiento = Unidades(x)[0].MovimientoRestante;
-                        tecnologia = Actual(x).TecnologiaOfensiva;
-                        estacion = ((List<EstacionEspacial>)Juego.Campo(LaPartida(x), "listaEstaciones")).Single(e => e.Posicion == new Vector2(10, 3)).Propietario;
+                        int turno = ((GestorTurnos)Juego.Campo(LaPartida(x), "gestor")).NumeroTurno;
+                        if (turno == 2)
+                        {
+                            movimiento = Unidades(x)[0].MovimientoRestante;
+                            estacion = ((List<EstacionEspacial>)Juego.Campo(LaPartida(x), "listaEstaciones")).Single(e => e.Posicion == new Vector2(10, 3)).Propietario;
+                        }
+                        if (turno == 3)
+                        {
+                            creditos = Actual(x).Creditos;
+                            metal = Actual(x).Metal;
+                            tecnologia = Actual(x).TecnologiaOfensiva;
+                        }
                     }
                     return x.Mando.Terminado;
                 });
-                // Planeta de metal inicial: banco 5 * 175 creditos y mina 3 * 125 de metal.
-                Assert.Equal(3000 + 875, creditos);
-                Assert.Equal(500 + 375, metal);
                 // (7,2) a la estacion (10,3) cuesta 4 de los 5 devueltos al pasar el turno.
                 Assert.Equal(1, movimiento);
-                Assert.Equal(1, tecnologia);
                 Assert.Equal("Player", estacion.Nombre);
-                Assert.Equal(2, ((GestorTurnos)Juego.Campo(LaPartida(j), "gestor")).NumeroTurno);
+                // Dos turnos de rentas del planeta de metal inicial (banco 5 * 175 creditos, mina
+                // 3 * 125 de metal) y, al pasar el segundo, el premio elegido en la estacion.
+                Assert.Equal(3000 + 2 * 875, creditos);
+                Assert.Equal(500 + 2 * 375, metal);
+                Assert.Equal(1, tecnologia);
                 Assert.False((bool)Juego.Campo(LaPartida(j), "partidaGanada"));
                 Assert.Equal("creditos", j.Estado);
+            });
+        }
+
+        [Fact]
+        public void Asteroide_UnaUnidadQueAterrizaLuchaConSusAlienigenasYAlGanarCobraElPremio()
+        {
+            Juego.EnSuProceso(this, () =>
+            {
+                Asteroide asteroide = null;
+                Juego j = Juego.Jugar(ConUnidad + @"
+1000 1 A
+300 1 DPadRight
+300 1 DPadDown
+300 1 DPadDown
+300 1 A
+1000 1 Start
+1500 1 Start
+300 1 A
+9000 1 X
+300 1 RightShoulder
+300 1 DPadRight
+300 1 DPadRight
+300 1 DPadRight
+300 1 DPadRight
+300 1 X
+600 1 X
+6000 1 A
+1000 1 A", 60, x =>
+                {
+                    if (asteroide == null && x.Estado == "partida" && x["creadorPartida.Estado"].ToString() == "jugando" && Unidades(x).Count == 1)
+                    {
+                        // Un asteroide con un alienigena casi destruido en (4,4), a 4 de la nave.
+                        Partida p = LaPartida(x);
+                        Partida.TipoCasilla[,] tablero = (Partida.TipoCasilla[,])Juego.Campo(p, "tablero");
+                        asteroide = ((List<Asteroide>)Juego.Campo(p, "listaAsteroides"))[0];
+                        tablero[(int)asteroide.Posicion.X, (int)asteroide.Posicion.Y] = Partida.TipoCasilla.libre;
+                        asteroide.Posicion = new Vector2(4, 4);
+                        tablero[4, 4] = Partida.TipoCasilla.asteroide;
+                        Unidad alien = Unidad.ObtenerEnemigo((GestorRecursos)x["gestorRecursos"], 0);
+                        alien.Propietario = (Jugador)Juego.Campo(p, "jugadorCPU");
+                        alien.Vida = 1;
+                        asteroide.Enemigos = new List<Unidad> { alien };
+                    }
+                    return x.Mando.Terminado;
+                });
+                Partida partida = LaPartida(j);
+                Assert.DoesNotContain(asteroide, (List<Asteroide>)Juego.Campo(partida, "listaAsteroides"));
+                Assert.Equal(new Vector2(4, 4), Unidades(j).Single().PosicionEXT);
+                Assert.Equal(Partida.TipoCasilla.unidad, ((Partida.TipoCasilla[,])Juego.Campo(partida, "tablero"))[4, 4]);
+                Assert.Equal(3000 + asteroide.Creditos, Actual(j).Creditos);
+                Assert.Equal(500 + asteroide.Metal, Actual(j).Metal);
+                Assert.Equal(Partida.EstadoPartida.movLibre, partida.estadoPartida);
+            });
+        }
+
+        [Fact]
+        public void Alienigenas_AparecenEnLosPlanetasDeLaCPUCadaOchoRondasYVanHaciaLaNave()
+        {
+            Juego.EnSuProceso(this, () =>
+            {
+                Dictionary<int, List<Vector2>> aliens = new Dictionary<int, List<Vector2>>();
+                string guion = ConUnidad;
+                for (int i = 0; i < 8; i++)
+                    guion += "1000 1 Start\n500 1 A\n";
+                Juego j = Juego.Jugar(guion, 40, x =>
+                {
+                    if (x.Estado == "partida" && x["creadorPartida.Estado"].ToString() == "jugando" && LaPartida(x).estadoPartida == Partida.EstadoPartida.movLibre)
+                    {
+                        int turno = ((GestorTurnos)Juego.Campo(LaPartida(x), "gestor")).NumeroTurno;
+                        aliens[turno] = Unidades(x).Where(u => u.Propietario.Tipo == Jugador.TipoJugador.xbox).Select(u => u.PosicionEXT).ToList();
+                    }
+                    return x.Mando.Terminado;
+                });
+                Assert.Empty(aliens[7]);
+                Assert.Equal(new[] { new Vector2(2, 21), new Vector2(47, 2), new Vector2(47, 21), new Vector2(24, 12) }, aliens[8]);
+                Vector2 nave = new Vector2(2, 2);
+                Func<List<Vector2>, float> distancia = l => l.Sum(v => Math.Abs(v.X - nave.X) + Math.Abs(v.Y - nave.Y));
+                Assert.True(distancia(aliens[9]) < distancia(aliens[8]));
             });
         }
 
