@@ -244,6 +244,109 @@ namespace MARVELOUSGALAXY.Tests
         }
 
         [Fact]
+        public void Edificios_MinaLaboratorioBancoYTallerSubenPorSuCosteRindenAlPasarYElTallerRepara()
+        {
+            Juego.EnSuProceso(this, () =>
+            {
+                Unidad nave = null;
+                Juego j = Juego.Jugar(AUnJugador + @"
+1000 1 Start
+1500 1 Y
+500 1 A
+500 1 A
+500 1 B
+500 1 DPadRight
+500 1 DPadRight
+500 1 A
+500 1 A
+500 1 Y
+300 1 DPadRight
+300 1 DPadRight
+300 1 DPadRight
+500 1 Y
+500 1 B
+500 1 DPadRight
+500 1 A
+500 1 A
+500 1 B
+500 1 DPadRight
+500 1 A
+500 1 A
+500 1 Y
+500 1 A
+500 1 B
+500 1 B
+1000 1 Start
+500 1 A", 40, x =>
+                {
+                    if (nave == null && x.Estado == "partida" && x["creadorPartida.Estado"].ToString() == "jugando" && LaPartida(x).estadoPartida == Partida.EstadoPartida.modoPlaneta)
+                    {
+                        // Una nave dañada aparcada en el planeta, para el taller.
+                        nave = Unidad.ObtenerTipoBase((GestorRecursos)x["gestorRecursos"], Unidad.TipoUnidad.Normal, Actual(x));
+                        nave.Vida = 60;
+                        ((Planeta)Juego.Campo(LaPartida(x), "planetaActual")).UnidadActual = nave;
+                    }
+                    return x.Mando.Terminado;
+                });
+                Planeta planeta = ((List<Planeta>)Juego.Campo(LaPartida(j), "listaPlanetas"))[0];
+                Assert.Equal(new object[] { 4, 1, 6, 1, 3 }, new[] { "nivelMina", "nivelLaboratorio", "nivelBanco", "nivelTaller", "tecOfensivo" }.Select(c => Juego.Campo(planeta, c)));
+                Assert.Equal(100, nave.Vida);
+                // Mina 200*4, laboratorio 300 y 50, banco 300*6, taller 1000 y 250, reparacion
+                // (26-5)*40 y (6-1)*40; al pasar, banco 6*175 y mina 4*125 (planeta de metal).
+                Assert.Equal(10000 - 800 - 300 - 1800 - 1000 - 840 + 1050, Actual(j).Creditos);
+                Assert.Equal(2000 - 50 - 250 - 200 + 500, Actual(j).Metal);
+                Assert.Equal(3, Actual(j).TecnologiaOfensiva);
+            });
+        }
+
+        [Fact]
+        public void Mapa_BCancelaElMovimientoElStickPanoramicaLosAtajosSaltanYElMinimapaAbreYCierra()
+        {
+            Juego.EnSuProceso(this, () =>
+            {
+                Vector2 camara = Vector2.Zero, trasCancelar = Vector2.Zero, trasAtajo = Vector2.Zero;
+                int movimientoTrasCancelar = 0;
+                float panoramica = 0;
+                List<string> estados = new List<string>();
+                Juego j = Juego.Jugar(ConUnidad + @"
+1000 1 A
+300 1 DPadRight
+300 1 B
+500 1 RightThumbstickRight 400
+1000 1 DPadDown 500
+1000 1 RightShoulder
+500 1 X
+2000 1 B", 40, x =>
+                {
+                    if (x.Estado != "partida" || x["creadorPartida.Estado"].ToString() != "jugando")
+                        return false;
+                    Partida p = LaPartida(x);
+                    string e = p.estadoPartida.ToString();
+                    if (estados.Count == 0 || estados.Last() != e)
+                    {
+                        estados.Add(e);
+                        if (e == "movLibre" && estados.Count == 5)
+                        {
+                            trasCancelar = Unidades(x)[0].PosicionEXT;
+                            movimientoTrasCancelar = Unidades(x)[0].MovimientoRestante;
+                            camara = ((CameraEspacio)Juego.Campo(p, "camera")).PosicioActual;
+                        }
+                        if (e == "modoMapa")
+                            trasAtajo = ((SelectorEspacio)Juego.Campo(p, "selector")).Posicion;
+                    }
+                    if (e == "movLibre" && estados.Count == 5)
+                        panoramica = Math.Min(panoramica, ((CameraEspacio)Juego.Campo(p, "camera")).PosicioActual.X - camara.X);
+                    return x.Mando.Terminado && e == "movLibre";
+                });
+                Assert.Equal(new[] { "movLibre", "modoPlaneta", "movLibre", "movUnidad", "movLibre", "modoMapa", "movLibre" }, estados);
+                Assert.True(panoramica < 0);
+                Assert.Equal(new Vector2(2, 2), trasCancelar);
+                Assert.Equal(5, movimientoTrasCancelar);
+                Assert.Equal(new Vector2(2, 2), trasAtajo);
+            });
+        }
+
+        [Fact]
         public void FinDePartida_ElJugadorGanaCuandoLaCPUNoTienePlanetas()
         {
             Juego.EnSuProceso(this, () =>
