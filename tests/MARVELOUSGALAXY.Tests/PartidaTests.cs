@@ -347,6 +347,60 @@ namespace MARVELOUSGALAXY.Tests
         }
 
         [Fact]
+        public void BatallaEnElMapa_MoverseSobreUnEnemigoAbreLaBatallaYElPerdedorDejaElMapa()
+        {
+            Juego.EnSuProceso(this, () =>
+            {
+                Unidad alien = null;
+                List<string> estados = new List<string>();
+                Juego j = Juego.Jugar(ConUnidad + @"
+1000 1 A
+300 1 DPadRight
+300 1 DPadDown
+300 1 DPadDown
+300 1 A
+1000 1 Start
+1500 1 Start
+300 1 Back
+1000 1 A", 40, x =>
+                {
+                    if (x.Estado != "partida" || x["creadorPartida.Estado"].ToString() != "jugando")
+                        return false;
+                    Partida p = LaPartida(x);
+                    if (alien == null && Unidades(x).Count == 1)
+                    {
+                        // Un alienigena de la CPU en (4,4), a 4 de la nave.
+                        alien = Unidad.ObtenerEnemigo((GestorRecursos)x["gestorRecursos"], 0);
+                        alien.Propietario = (Jugador)Juego.Campo(p, "jugadorCPU");
+                        alien.PosicionEXT = new Vector2(4, 4);
+                        Unidades(x).Add(alien);
+                        ((Partida.TipoCasilla[,])Juego.Campo(p, "tablero"))[4, 4] = Partida.TipoCasilla.unidad;
+                    }
+                    if (estados.Count == 0 || estados.Last() != p.estadoPartida.ToString())
+                        estados.Add(p.estadoPartida.ToString());
+                    return x.Mando.Terminado;
+                });
+                Assert.Equal(new[] { "movLibre", "modoPlaneta", "movLibre", "movUnidad", "seleccionBatalla", "modoBatalla", "movLibre" }, estados);
+                // El jugador se rinde en la batalla: su nave deja el mapa y el alienigena vuelve.
+                Assert.Equal(new[] { alien }, Unidades(j));
+                Assert.Equal(Partida.TipoCasilla.unidad, ((Partida.TipoCasilla[,])Juego.Campo(LaPartida(j), "tablero"))[4, 4]);
+            });
+        }
+
+        [Fact]
+        public void Unirse_StartEnOtrosMandosLlenaLosHuecosLBEsperaOtroYBVuelve()
+        {
+            Juego.EnSuProceso(this, () =>
+            {
+                Juego j = Juego.Jugar("500 3 A\n4000 1 Start\n1000 1 DPadRight\n500 1 A\n1000 3 Start\n500 1 LeftShoulder\n500 2 Start\n500 1 B\n", 20, x => x.Mando.Terminado);
+                Assert.Equal(PlayerIndex.Three, ((Jugador)j["creadorJugadores.jugador2"]).IndiceJugador);
+                Assert.Equal(PlayerIndex.Two, ((Jugador)j["creadorJugadores.jugador3"]).IndiceJugador);
+                Assert.Null(j["creadorJugadores.jugador4"]);
+                Assert.Equal("menuPrincipal", j.Estado);
+            });
+        }
+
+        [Fact]
         public void FinDePartida_ElJugadorGanaCuandoLaCPUNoTienePlanetas()
         {
             Juego.EnSuProceso(this, () =>
@@ -400,6 +454,9 @@ namespace MARVELOUSGALAXY.Tests
                 Assert.Equal(new[] { "Player 1/One", "Player 2/Two", "Player 1/One", "Player 2/Two" }, turnos);
                 Partida p = LaPartida(j);
                 Assert.Equal(Partida.TipoPartida.multiPlayer, Juego.Campo(p, "tipoPartida"));
+                Assert.Equal(5, Juego.Campo(p, "turnosEnemigos"));
+                List<Planeta> planetas = (List<Planeta>)Juego.Campo(p, "listaPlanetas");
+                Assert.Equal("Player 1", planetas.Single(pl => pl.Posicion == new Vector2(2, 2)).Propietario.Nombre);
                 Assert.Equal(new[] { "Player 1" }, ((GestorTurnos)Juego.Campo(p, "gestor")).Jugadores.Select(x => x.Nombre));
                 Assert.Equal("creditos", j.Estado);
             });
