@@ -33,6 +33,20 @@ namespace MARVELOUSGALAXY.Tests
 500 1 B
 ";
 
+        /// <summary>
+        /// Coge la nave del planeta (2,2) y la lleva a (7,2): la derecha salta la segunda casilla
+        /// del planeta, 5 casillas de Manhattan.
+        /// </summary>
+        const string ASieteDos = @"
+1000 1 A
+300 1 DPadRight
+300 1 DPadRight
+300 1 DPadRight
+300 1 DPadRight
+300 1 A
+";
+
+        static bool Jugando(Juego x) { return x.Estado == "partida" && x["creadorPartida.Estado"].ToString() == "jugando"; }
         static Partida LaPartida(Juego j) { return (Partida)j["creadorPartida.partida"]; }
         static Jugador Actual(Juego j) { return (Jugador)Juego.Campo(LaPartida(j), "jugadorActual"); }
         static List<Unidad> Unidades(Juego j) { return (List<Unidad>)Juego.Campo(LaPartida(j), "listaUnidades"); }
@@ -75,13 +89,7 @@ namespace MARVELOUSGALAXY.Tests
             Juego.EnSuProceso(this, () =>
             {
                 int planetas = 0, asteroides = 0;
-                Juego j = Juego.Jugar(ConUnidad + @"
-1000 1 A
-300 1 DPadRight
-300 1 DPadRight
-300 1 DPadRight
-300 1 DPadRight
-300 1 A", 30, x =>
+                Juego j = Juego.Jugar(ConUnidad + ASieteDos, 30, x =>
                 {
                     if (x.Estado == "partida" && planetas == 0 && x["creadorPartida.Estado"].ToString() == "jugando")
                     {
@@ -112,13 +120,7 @@ namespace MARVELOUSGALAXY.Tests
             {
                 int creditos = 0, metal = 0, movimiento = 0, tecnologia = 0;
                 Jugador estacion = null;
-                Juego j = Juego.Jugar(ConUnidad + @"
-1000 1 A
-300 1 DPadRight
-300 1 DPadRight
-300 1 DPadRight
-300 1 DPadRight
-300 1 A
+                Juego j = Juego.Jugar(ConUnidad + ASieteDos + @"
 1000 1 Start
 1000 1 A
 1000 1 A
@@ -135,7 +137,7 @@ namespace MARVELOUSGALAXY.Tests
 500 1 Back
 2000 1 A", 50, x =>
                 {
-                    if (x.Estado == "partida" && x["creadorPartida.Estado"].ToString() == "jugando" && LaPartida(x).estadoPartida == Partida.EstadoPartida.modoPasTurno)
+                    if (Jugando(x) && LaPartida(x).estadoPartida == Partida.EstadoPartida.modoPasTurno)
                     {
                         int turno = ((GestorTurnos)Juego.Campo(LaPartida(x), "gestor")).NumeroTurno;
                         if (turno == 2)
@@ -191,7 +193,7 @@ namespace MARVELOUSGALAXY.Tests
 6000 1 A
 1000 1 A", 60, x =>
                 {
-                    if (asteroide == null && x.Estado == "partida" && x["creadorPartida.Estado"].ToString() == "jugando" && Unidades(x).Count == 1)
+                    if (asteroide == null && Jugando(x) && Unidades(x).Count == 1)
                     {
                         // Un asteroide con un alienigena casi destruido en (4,4), a 4 de la nave.
                         Partida p = LaPartida(x);
@@ -228,7 +230,7 @@ namespace MARVELOUSGALAXY.Tests
                     guion += "1000 1 Start\n500 1 A\n";
                 Juego j = Juego.Jugar(guion, 40, x =>
                 {
-                    if (x.Estado == "partida" && x["creadorPartida.Estado"].ToString() == "jugando" && LaPartida(x).estadoPartida == Partida.EstadoPartida.movLibre)
+                    if (Jugando(x) && LaPartida(x).estadoPartida == Partida.EstadoPartida.movLibre)
                     {
                         int turno = ((GestorTurnos)Juego.Campo(LaPartida(x), "gestor")).NumeroTurno;
                         aliens[turno] = Unidades(x).Where(u => u.Propietario.Tipo == Jugador.TipoJugador.xbox).Select(u => u.PosicionEXT).ToList();
@@ -279,7 +281,7 @@ namespace MARVELOUSGALAXY.Tests
 1000 1 Start
 500 1 A", 40, x =>
                 {
-                    if (nave == null && x.Estado == "partida" && x["creadorPartida.Estado"].ToString() == "jugando" && LaPartida(x).estadoPartida == Partida.EstadoPartida.modoPlaneta)
+                    if (nave == null && Jugando(x) && LaPartida(x).estadoPartida == Partida.EstadoPartida.modoPlaneta)
                     {
                         // Una nave dañada aparcada en el planeta, para el taller.
                         nave = Unidad.ObtenerTipoBase((GestorRecursos)x["gestorRecursos"], Unidad.TipoUnidad.Normal, Actual(x));
@@ -318,7 +320,7 @@ namespace MARVELOUSGALAXY.Tests
 500 1 X
 2000 1 B", 40, x =>
                 {
-                    if (x.Estado != "partida" || x["creadorPartida.Estado"].ToString() != "jugando")
+                    if (!Jugando(x))
                         return false;
                     Partida p = LaPartida(x);
                     string e = p.estadoPartida.ToString();
@@ -364,7 +366,7 @@ namespace MARVELOUSGALAXY.Tests
 300 1 Back
 1000 1 A", 40, x =>
                 {
-                    if (x.Estado != "partida" || x["creadorPartida.Estado"].ToString() != "jugando")
+                    if (!Jugando(x))
                         return false;
                     Partida p = LaPartida(x);
                     if (alien == null && Unidades(x).Count == 1)
@@ -401,13 +403,49 @@ namespace MARVELOUSGALAXY.Tests
         }
 
         [Fact]
+        public void Planeta_MoverseAUnPlanetaSinDefensaLoTomaYLoAbre()
+        {
+            Juego.EnSuProceso(this, () =>
+            {
+                bool colocada = false;
+                List<string> estados = new List<string>();
+                Juego j = Juego.Jugar(ConUnidad + "1000 1 A\n300 1 DPadRight\n300 1 DPadRight\n300 1 A\n1000 1 B\n", 30, x =>
+                {
+                    if (!Jugando(x))
+                        return false;
+                    Partida p = LaPartida(x);
+                    if (!colocada && Unidades(x).Count == 1 && p.estadoPartida == Partida.EstadoPartida.movLibre)
+                    {
+                        // La nave, del planeta propio a (22,12), a 2 del planeta de la CPU (24,12).
+                        Partida.TipoCasilla[,] tablero = (Partida.TipoCasilla[,])Juego.Campo(p, "tablero");
+                        ((List<Planeta>)Juego.Campo(p, "listaPlanetas"))[0].UnidadActual = null;
+                        tablero[2, 2] = Partida.TipoCasilla.planeta;
+                        Unidades(x)[0].PosicionEXT = new Vector2(22, 12);
+                        Unidades(x)[0].DesfasePlaneta = Vector2.Zero;
+                        tablero[22, 12] = Partida.TipoCasilla.unidad;
+                        ((SelectorEspacio)Juego.Campo(p, "selector")).Posicion = new Vector2(22, 12);
+                        colocada = true;
+                    }
+                    if (estados.Count == 0 || estados.Last() != p.estadoPartida.ToString())
+                        estados.Add(p.estadoPartida.ToString());
+                    return x.Mando.Terminado;
+                });
+                Planeta planeta = ((List<Planeta>)Juego.Campo(LaPartida(j), "listaPlanetas")).Single(pl => pl.Posicion == new Vector2(24, 12));
+                Assert.Equal("Player", planeta.Propietario.Nombre);
+                Assert.Same(Unidades(j)[0], planeta.UnidadActual);
+                Assert.Equal(3, Unidades(j)[0].MovimientoRestante);
+                Assert.Equal(new[] { "movLibre", "movUnidad", "modoPlaneta", "movLibre" }, estados.Skip(estados.Count - 4));
+            });
+        }
+
+        [Fact]
         public void FinDePartida_ElJugadorGanaCuandoLaCPUNoTienePlanetas()
         {
             Juego.EnSuProceso(this, () =>
             {
                 Juego.Jugar(AUnJugador + "1000 1 Start\n", 10, x =>
                 {
-                    if (!x.Mando.Terminado || x["creadorPartida.Estado"].ToString() != "jugando")
+                    if (!x.Mando.Terminado || !Jugando(x))
                         return false;
                     Partida p = LaPartida(x);
                     MethodInfo comprobar = typeof(Partida).GetMethod("ComprobarFinalPartida", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -443,7 +481,7 @@ namespace MARVELOUSGALAXY.Tests
 500 2 Back
 2000 1 A", 40, x =>
                 {
-                    if (x.Estado == "partida" && x["creadorPartida.Estado"].ToString() == "jugando" && LaPartida(x).estadoPartida == Partida.EstadoPartida.movLibre)
+                    if (Jugando(x) && LaPartida(x).estadoPartida == Partida.EstadoPartida.movLibre)
                     {
                         string t = Actual(x).Nombre + "/" + ((SelectorEspacio)Juego.Campo(LaPartida(x), "selector")).Propietario.IndiceJugador;
                         if (turnos.Count == 0 || turnos.Last() != t)
