@@ -46,6 +46,17 @@ namespace MARVELOUSGALAXY.Tests
 300 1 A
 ";
 
+        /// <summary>
+        /// Coge la nave del planeta (2,2) y la lleva a (4,4), 4 casillas de Manhattan.
+        /// </summary>
+        const string ACuatroCuatro = @"
+1000 1 A
+300 1 DPadRight
+300 1 DPadDown
+300 1 DPadDown
+300 1 A
+";
+
         static bool Jugando(Juego x) { return x.Estado == "partida" && x["creadorPartida.Estado"].ToString() == "jugando"; }
         static Partida LaPartida(Juego j) { return (Partida)j["creadorPartida.partida"]; }
         static Jugador Actual(Juego j) { return (Jugador)Juego.Campo(LaPartida(j), "jugadorActual"); }
@@ -173,12 +184,7 @@ namespace MARVELOUSGALAXY.Tests
             Juego.EnSuProceso(this, () =>
             {
                 Asteroide asteroide = null;
-                Juego j = Juego.Jugar(ConUnidad + @"
-1000 1 A
-300 1 DPadRight
-300 1 DPadDown
-300 1 DPadDown
-300 1 A
+                Juego j = Juego.Jugar(ConUnidad + ACuatroCuatro + @"
 1000 1 Start
 1500 1 Start
 300 1 A
@@ -355,12 +361,7 @@ namespace MARVELOUSGALAXY.Tests
             {
                 Unidad alien = null;
                 List<string> estados = new List<string>();
-                Juego j = Juego.Jugar(ConUnidad + @"
-1000 1 A
-300 1 DPadRight
-300 1 DPadDown
-300 1 DPadDown
-300 1 A
+                Juego j = Juego.Jugar(ConUnidad + ACuatroCuatro + @"
 1000 1 Start
 1500 1 Start
 300 1 Back
