@@ -1745,6 +1745,7 @@ namespace EngineEspacio
                     else
                     {
                         tipoAnimacion = Animacion.golpe;
+                        tipoArma = Arma.cuerpo;
                         switch (unidadActual.Tipo)
                         {
 

@@ -412,14 +412,16 @@ namespace EngineEspacio
                             b = true;
                         }
                     }
-                    // In this branch the previous player is not updated and the turn count does
-                    // not increase, even when the rotation wraps to the start.
+                    // In this branch the previous player is not updated; it still names the player
+                    // the search started from. When the rotation wraps to the start the turn count
+                    // increases.
                     if (jugadorActual == jugadorAnterior)//si al buscar el siguiente no hay más que salen de la lista, el siguiente es el primero de la lista, pero como hemos eliminado el que estaba al principio,
                                                          //el nuevo primero es el de más arriba de los antiguos segundos.
                     {
                         foreach (Jugador j in jugadores)
                         {
                             jugadorActual = j;
+                            this.numeroTurno++;
                             break;
                         }
                     }
@@ -651,20 +653,19 @@ namespace EngineEspacio
                 {
                     timeSinceLastUpdate += gameTime.ElapsedGameTime.Milliseconds;
                     // The step grows with the elapsed time: each frame moves incremento * ms /
-                    // 500, about 2% of the path per 10 ms. It snaps to the target within 0.1 cells
-                    // so the shot can finish.
-                    if (MathHelper.Distance(posicionOrigen.X, posicionDestino.X) > 0.1)
+                    // 500, about 2% of the path per 10 ms. It snaps to the target within 0.1 cells,
+                    // or within this frame's step, so the shot can finish and never passes it.
+                    if (MathHelper.Distance(posicionOrigen.X, posicionDestino.X) > MathHelper.Max(0.1f, System.Math.Abs(timeSinceLastUpdate * incremento.X / 500)))
                         posicionOrigen.X += timeSinceLastUpdate * incremento.X / 500;
                     else
                         posicionOrigen.X = posicionDestino.X; //si se aleja menos de 0.1 se cambia la ponsición de X directamente
 
-                    if (MathHelper.Distance(posicionOrigen.Y, posicionDestino.Y) > 0.1)
+                    if (MathHelper.Distance(posicionOrigen.Y, posicionDestino.Y) > MathHelper.Max(0.1f, System.Math.Abs(timeSinceLastUpdate * incremento.Y / 500)))
                         posicionOrigen.Y += timeSinceLastUpdate * incremento.Y / 500;
                     else
                         posicionOrigen.Y = posicionDestino.Y; // si se aleja menos de 0.1 se cambia la posición de Y directamente
 
-                    // Exact equality only holds after both axes have snapped, which needs each to
-                    // land within 0.1 cells of the target.
+                    // Exact equality only holds after both axes have snapped.
                     if (posicionOrigen == posicionDestino)//si la posición del disparo es la misma que la posición destino el disparo habrá acabado.
                     {
                         disparoAcabat = true;

@@ -88,22 +88,21 @@ namespace EngineEspacio
             Random r = new Random();
             for (int i = 0; i < tamañoMaximo; i++)
             {
-                // Both coordinates use the board width as the upper limit, so on boards taller
-                // than wide the lower rows get no stars.
-                listaAnilloAzul.Add(new Vector2(r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X), r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X)));
-                listaAnilloRosa.Add(new Vector2(r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X), r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X)));
-                listaBrilloAzul.Add(new Vector2(r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X), r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X)));
-                listaBrilloRosa.Add(new Vector2(r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X), r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X)));
+                // Each coordinate is limited by its own side of the board.
+                listaAnilloAzul.Add(new Vector2(r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X), r.Next((int)-tamañoCasilla.Y, (int)tamañoTablero.Y)));
+                listaAnilloRosa.Add(new Vector2(r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X), r.Next((int)-tamañoCasilla.Y, (int)tamañoTablero.Y)));
+                listaBrilloAzul.Add(new Vector2(r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X), r.Next((int)-tamañoCasilla.Y, (int)tamañoTablero.Y)));
+                listaBrilloRosa.Add(new Vector2(r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X), r.Next((int)-tamañoCasilla.Y, (int)tamañoTablero.Y)));
 
-                listaAnilloAzul50.Add(new Vector2(r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X), r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X)));
-                listaAnilloRosa50.Add(new Vector2(r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X), r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X)));
-                listaBrilloAzul50.Add(new Vector2(r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X), r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X)));
-                listaBrilloRosa50.Add(new Vector2(r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X), r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X)));
+                listaAnilloAzul50.Add(new Vector2(r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X), r.Next((int)-tamañoCasilla.Y, (int)tamañoTablero.Y)));
+                listaAnilloRosa50.Add(new Vector2(r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X), r.Next((int)-tamañoCasilla.Y, (int)tamañoTablero.Y)));
+                listaBrilloAzul50.Add(new Vector2(r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X), r.Next((int)-tamañoCasilla.Y, (int)tamañoTablero.Y)));
+                listaBrilloRosa50.Add(new Vector2(r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X), r.Next((int)-tamañoCasilla.Y, (int)tamañoTablero.Y)));
             }
             for (int i = 0; i < (tamañoMaximo / 5); i++)
             {
-                listaNebulosa1.Add(new Vector2(r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X), r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X)));
-                listaNebulosa2.Add(new Vector2(r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X), r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X)));
+                listaNebulosa1.Add(new Vector2(r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X), r.Next((int)-tamañoCasilla.Y, (int)tamañoTablero.Y)));
+                listaNebulosa2.Add(new Vector2(r.Next((int)-tamañoCasilla.X, (int)tamañoTablero.X), r.Next((int)-tamañoCasilla.Y, (int)tamañoTablero.Y)));
             }
         }
 

@@ -96,7 +96,7 @@ namespace EngineEspacio
             altura = (int)(400 / tamañoTablero.Y);
             // The grid starts 36,74 inside the panel background.
             posfinal = posicion + new Vector2(36, 74);
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.AlphaBlend);
             spriteBatch.Draw(fondo, posicion, null, Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.2f);
             for (int x = 0; x < tamañoTablero.X; x++)
             {

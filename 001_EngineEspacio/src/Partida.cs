@@ -1516,7 +1516,7 @@ namespace EngineEspacio
                 }
                 unidadActual = null; 
             }
-            if (this.BotoA())
+            else if (this.BotoA())
             {
                 // Cost is the Manhattan distance from the start cell, paid in full once the move
                 // is confirmed. Example: from (4,4) to (6,5) costs 3, so it needs
@@ -1597,11 +1597,11 @@ namespace EngineEspacio
                                     break;
                                 }
                             }
-                            // The planet is recorded even if no enemy was found, so the battle
+                            // The planet is recorded only if an enemy was found, so the battle
                             // arena and the post-battle capture use it.
                             foreach (Planeta p in listaPlanetas)
                             {
-                                if (p.Posicion == selector.Posicion)
+                                if (p.Posicion == selector.Posicion && estadoPartida == EstadoPartida.seleccionBatalla)
                                 {
                                     planetaActual = p;
                                     break;
@@ -1644,7 +1644,7 @@ namespace EngineEspacio
                             }
                             foreach (EstacionEspacial e in listaEstaciones)
                             {
-                                if (e.Posicion == selector.Posicion)
+                                if (e.Posicion == selector.Posicion && estadoPartida == EstadoPartida.seleccionBatalla)
                                 {
                                     estacionActual = e;
                                     break;
@@ -1743,7 +1743,7 @@ namespace EngineEspacio
                                 }
                                 foreach (Planeta p in listaPlanetas)
                                 {
-                                    if (p.Posicion == selector.Posicion)
+                                    if (p.Posicion == selector.Posicion && estadoPartida == EstadoPartida.seleccionBatalla)
                                     {
                                         planetaActual = p;
                                         break;
@@ -2135,6 +2135,7 @@ namespace EngineEspacio
                                         if (u.PosicionEXT == p.Posicion)
                                         {
                                             p.Propietario = u.Propietario;
+                                            p.UnidadActual = u;
                                         }
                                     }
                                 }
@@ -2154,6 +2155,7 @@ namespace EngineEspacio
                     }
                     selector.Propietario = jugadorActual;
                     planetaActual = null;
+                    estacionActual = null;
                     // asteroideActual is kept only when the prize screen still has to read it.
                     if (estadoPartida != EstadoPartida.modoPremioAsteroide)
                     {
@@ -2251,10 +2253,26 @@ namespace EngineEspacio
                             }
                             // A unit pulled onto the hole cell is collected and removed after the
                             // loops, since a list cannot change during a foreach. Any other pulled
-                            // unit marks its new cell as plain unidad.
+                            // unit marks its new cell as unidad, or keeps the planet or station it
+                            // could not leave under it.
                             if (u.PosicionEXT == agu.Posicion)
                             {
                                 eliminar.Add(u);
+                            }
+                            else if (this.tablero[(int)u.PosicionEXT.X, (int)u.PosicionEXT.Y] == TipoCasilla.planeta)
+                            {
+                                this.tablero[(int)u.PosicionEXT.X, (int)u.PosicionEXT.Y] = TipoCasilla.unidadplaneta;
+                                foreach (Planeta p in listaPlanetas)
+                                {
+                                    if (p.Posicion == u.PosicionEXT)
+                                    {
+                                        p.UnidadActual = u;
+                                    }
+                                }
+                            }
+                            else if (this.tablero[(int)u.PosicionEXT.X, (int)u.PosicionEXT.Y] == TipoCasilla.estacion)
+                            {
+                                this.tablero[(int)u.PosicionEXT.X, (int)u.PosicionEXT.Y] = TipoCasilla.unidadestacion;
                             }
                             else
                             {
@@ -2391,8 +2409,9 @@ namespace EngineEspacio
                                 {
                                     u.PosicionEXT = copiaPos;
                                 }
-                                // The move is undone if the landing cell already holds a unit.
-                                if (tablero[(int)u.PosicionEXT.X, (int)u.PosicionEXT.Y] == TipoCasilla.unidad)
+                                // The move is undone if the landing cell already holds a unit (also on
+                                // a planet or station), an asteroid or a black hole.
+                                if (tablero[(int)u.PosicionEXT.X, (int)u.PosicionEXT.Y] == TipoCasilla.unidad || tablero[(int)u.PosicionEXT.X, (int)u.PosicionEXT.Y] == TipoCasilla.unidadplaneta || tablero[(int)u.PosicionEXT.X, (int)u.PosicionEXT.Y] == TipoCasilla.unidadestacion || tablero[(int)u.PosicionEXT.X, (int)u.PosicionEXT.Y] == TipoCasilla.asteroide || tablero[(int)u.PosicionEXT.X, (int)u.PosicionEXT.Y] == TipoCasilla.agujeroNegro)
                                 {
                                     u.PosicionEXT = copiaPos;
                                 }
@@ -2408,6 +2427,7 @@ namespace EngineEspacio
                                         if (p.Posicion == u.PosicionEXT)
                                         {
                                             p.Propietario = u.Propietario;
+                                            p.UnidadActual = u;
                                         }
                                     }
                                 }
@@ -2607,6 +2627,7 @@ namespace EngineEspacio
                 foreach (Unidad u in eliminar)
                 {
                     listaUnidades.Remove(u);
+                    this.ResetPosicion(u.PosicionEXT);
                 }
                 this.ComprobarFinalPartida();
                 if (this.estadoPartida != EstadoPartida.modoTerminado)
@@ -2636,8 +2657,8 @@ namespace EngineEspacio
         /// <summary>
         /// Keeps the selector on planet anchors. Leaving a planet right or down skips its second
         /// cell. Entering any of the other three cells of a 2x2 planet snaps to the top-left
-        /// anchor. The moving unit follows, and its draw offset changes with the cell type. The
-        /// skip can move the selector one past the board edge when a planet touches it.
+        /// anchor. The moving unit follows, and its draw offset changes with the cell type. There
+        /// is no skip past the board edge when a planet touches it.
         /// </summary>
         private void UpdateSelector(GameTime gameTime)
         {
@@ -2645,11 +2666,11 @@ namespace EngineEspacio
             {
                 if (tablero[(int)selector.PosicionAnterior.X, (int)selector.PosicionAnterior.Y] == TipoCasilla.planeta || tablero[(int)selector.PosicionAnterior.X, (int)selector.PosicionAnterior.Y] == TipoCasilla.unidadplaneta)
                 {
-                    if (selector.Posicion.X == selector.PosicionAnterior.X + 1)
+                    if (selector.Posicion.X == selector.PosicionAnterior.X + 1 && selector.Posicion.X + 1 < tamañoTablero.X)
                     {
                         selector.Posicion = new Vector2(selector.Posicion.X + 1, selector.Posicion.Y);
                     }
-                    if (selector.Posicion.Y == selector.PosicionAnterior.Y + 1)
+                    if (selector.Posicion.Y == selector.PosicionAnterior.Y + 1 && selector.Posicion.Y + 1 < tamañoTablero.Y)
                     {
                         selector.Posicion = new Vector2(selector.Posicion.X, selector.Posicion.Y + 1);
                     }

@@ -410,7 +410,7 @@ namespace EngineEspacio
                             spriteBatch.DrawString(texto, "LEVEL " + nivelTaller, new Vector2((int)posicionMenu.X + 400, (int)posicionMenu.Y + 140), Color.White);
                             spriteBatch.DrawString(texto, "COST PER POINT " + (costeReparacionTallerCreditos - nivelTaller * 5) + " $", new Vector2((int)posicionMenu.X + 400, (int)posicionMenu.Y + 175), Color.White);
                             spriteBatch.DrawString(texto, "COST PER POINT " + (costeReparacionTallerMetal - nivelTaller) + " METAL", new Vector2((int)posicionMenu.X + 400, (int)posicionMenu.Y + 210), Color.White);
-                            if (propietario.Creditos >= costeNivelTallerCreditos * (nivelTaller + 1) && propietario.Metal >= costeNivelTallerMetal * (nivelTaller + 1))
+                            if (nivelTaller < 5 && propietario.Creditos >= costeNivelTallerCreditos * (nivelTaller + 1) && propietario.Metal >= costeNivelTallerMetal * (nivelTaller + 1))
                             {
                                 color = Color.GreenYellow;
                                 spriteBatch.Draw(gestorRecursos.recursosMando.A, new Vector2((int)posicionMenu.X + 875, (int)posicionMenu.Y + 450), Color.White);
@@ -1087,7 +1087,7 @@ namespace EngineEspacio
                             }
                             break;
                         case EstadoTaller.reparar:
-                            if (unidadActual != null)
+                            if (unidadActual != null && nivelTaller > 0)
                             {
                                 if (BotoA())
                                 {

@@ -111,6 +111,9 @@ namespace MARVELOUS_GALAXY
         /// </summary>
         public void Inicializar(PlayerIndex p1, List<Jugador> j)
         {
+            jugador2 = null;
+            jugador3 = null;
+            jugador4 = null;
             int i = 1;
             foreach (Jugador x in j)
             {
@@ -825,15 +828,15 @@ namespace MARVELOUS_GALAXY
                             break;
                         case ElementoSeleccionado.mapa4:
                             #region mapa4
-                            // The owned planets sit at the middle of each edge. 1 top, 3 bottom, 2
-                            // left, 4 right.
+                            // The owned planets sit at the middle of each edge. 1 top, 2 bottom, 3
+                            // left, 4 right, beside each player's units.
                             Planeta pauxaaaaaaa1 = new Planeta(gestor, new Vector2(100, 20), Planeta.TipoPlaneta.Marciano, jugador1);
                             pauxaaaaaaa1.Frame = rand.Next(0, 31);
                             planetas.Add(pauxaaaaaaa1);
-                            Planeta pauxaaaaaaa2 = new Planeta(gestor, new Vector2(100, 80), Planeta.TipoPlaneta.Humanos, jugador3);
+                            Planeta pauxaaaaaaa2 = new Planeta(gestor, new Vector2(100, 80), Planeta.TipoPlaneta.Humanos, jugador2);
                             pauxaaaaaaa2.Frame = rand.Next(0, 31);
                             planetas.Add(pauxaaaaaaa2);
-                            Planeta pauxaaaaaaa3 = new Planeta(gestor, new Vector2(20, 50), Planeta.TipoPlaneta.Marciano, jugador2);
+                            Planeta pauxaaaaaaa3 = new Planeta(gestor, new Vector2(20, 50), Planeta.TipoPlaneta.Marciano, jugador3);
                             pauxaaaaaaa3.Frame = rand.Next(0, 31);
                             planetas.Add(pauxaaaaaaa3);
                             Planeta pauxaaaaaaa4 = new Planeta(gestor, new Vector2(180, 50), Planeta.TipoPlaneta.Chilli, jugador4);

@@ -359,6 +359,11 @@ namespace MARVELOUS_GALAXY
                         player = PlayerIndex.Four;
                         salir = false;
                     }
+                    // A pad that already has a player does not join again.
+                    if (jugador1.IndiceJugador == player || (jugador2 != null && jugador2.IndiceJugador == player) || (jugador3 != null && jugador3.IndiceJugador == player))
+                    {
+                        salir = true;
+                    }
                     //Una vez se haya pulsado crea un Jugador haciendo comprobaciones si quedan huecos disponibles y actualiza la
                     //varibel estado para que cambie a estado de menú
                     if (!salir)

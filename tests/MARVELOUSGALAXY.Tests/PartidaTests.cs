@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using EngineEspacio;
 using Xunit;
 
@@ -61,6 +62,44 @@ namespace MARVELOUSGALAXY.Tests
         static Partida LaPartida(Juego j) { return (Partida)j["creadorPartida.partida"]; }
         static Jugador Actual(Juego j) { return (Jugador)Juego.Campo(LaPartida(j), "jugadorActual"); }
         static List<Unidad> Unidades(Juego j) { return (List<Unidad>)Juego.Campo(LaPartida(j), "listaUnidades"); }
+        static Partida.TipoCasilla[,] Tablero(Juego j) { return (Partida.TipoCasilla[,])Juego.Campo(LaPartida(j), "tablero"); }
+        static Unidad Poner(Juego j, Unidad u, Jugador propietario, Vector2 posicion)
+        {
+            u.Propietario = propietario;
+            u.PosicionEXT = posicion;
+            Unidades(j).Add(u);
+            Tablero(j)[(int)posicion.X, (int)posicion.Y] = Partida.TipoCasilla.unidad;
+            return u;
+        }
+        static Unidad Alienigena(Juego j, Vector2 posicion)
+        {
+            return Poner(j, Unidad.ObtenerEnemigo((GestorRecursos)j["gestorRecursos"], 0), (Jugador)Juego.Campo(LaPartida(j), "jugadorCPU"), posicion);
+        }
+        /// <summary>
+        /// Lleva el primer asteroide a (4,4) con un alienigena casi destruido dentro.
+        /// </summary>
+        static Asteroide AsteroideEnCuatroCuatro(Juego j)
+        {
+            Asteroide asteroide = ((List<Asteroide>)Juego.Campo(LaPartida(j), "listaAsteroides"))[0];
+            Tablero(j)[(int)asteroide.Posicion.X, (int)asteroide.Posicion.Y] = Partida.TipoCasilla.libre;
+            asteroide.Posicion = new Vector2(4, 4);
+            Tablero(j)[4, 4] = Partida.TipoCasilla.asteroide;
+            Unidad alien = Unidad.ObtenerEnemigo((GestorRecursos)j["gestorRecursos"], 0);
+            alien.Propietario = (Jugador)Juego.Campo(LaPartida(j), "jugadorCPU");
+            alien.Vida = 1;
+            asteroide.Enemigos = new List<Unidad> { alien };
+            return asteroide;
+        }
+        /// <summary>
+        /// Una nave dañada (vida 60) aparcada en el planeta abierto, para el taller.
+        /// </summary>
+        static Unidad NaveDañadaEnElPlaneta(Juego j)
+        {
+            Unidad nave = Unidad.ObtenerTipoBase((GestorRecursos)j["gestorRecursos"], Unidad.TipoUnidad.Normal, Actual(j));
+            nave.Vida = 60;
+            ((Planeta)Juego.Campo(LaPartida(j), "planetaActual")).UnidadActual = nave;
+            return nave;
+        }
 
         [Fact]
         public void ElegirMapa_TamañosYMapasSeQuedanEnSusLimitesYBackVuelveAlMenu()
@@ -202,16 +241,7 @@ namespace MARVELOUSGALAXY.Tests
                     if (asteroide == null && Jugando(x) && Unidades(x).Count == 1)
                     {
                         // Un asteroide con un alienigena casi destruido en (4,4), a 4 de la nave.
-                        Partida p = LaPartida(x);
-                        Partida.TipoCasilla[,] tablero = (Partida.TipoCasilla[,])Juego.Campo(p, "tablero");
-                        asteroide = ((List<Asteroide>)Juego.Campo(p, "listaAsteroides"))[0];
-                        tablero[(int)asteroide.Posicion.X, (int)asteroide.Posicion.Y] = Partida.TipoCasilla.libre;
-                        asteroide.Posicion = new Vector2(4, 4);
-                        tablero[4, 4] = Partida.TipoCasilla.asteroide;
-                        Unidad alien = Unidad.ObtenerEnemigo((GestorRecursos)x["gestorRecursos"], 0);
-                        alien.Propietario = (Jugador)Juego.Campo(p, "jugadorCPU");
-                        alien.Vida = 1;
-                        asteroide.Enemigos = new List<Unidad> { alien };
+                        asteroide = AsteroideEnCuatroCuatro(x);
                     }
                     return x.Mando.Terminado;
                 });
@@ -289,10 +319,7 @@ namespace MARVELOUSGALAXY.Tests
                 {
                     if (nave == null && Jugando(x) && LaPartida(x).estadoPartida == Partida.EstadoPartida.modoPlaneta)
                     {
-                        // Una nave dañada aparcada en el planeta, para el taller.
-                        nave = Unidad.ObtenerTipoBase((GestorRecursos)x["gestorRecursos"], Unidad.TipoUnidad.Normal, Actual(x));
-                        nave.Vida = 60;
-                        ((Planeta)Juego.Campo(LaPartida(x), "planetaActual")).UnidadActual = nave;
+                        nave = NaveDañadaEnElPlaneta(x);
                     }
                     return x.Mando.Terminado;
                 });
@@ -320,6 +347,7 @@ namespace MARVELOUSGALAXY.Tests
 1000 1 A
 300 1 DPadRight
 300 1 B
+0 1 A
 500 1 RightThumbstickRight 400
 1000 1 DPadDown 500
 1000 1 RightShoulder
@@ -395,7 +423,8 @@ namespace MARVELOUSGALAXY.Tests
         {
             Juego.EnSuProceso(this, () =>
             {
-                Juego j = Juego.Jugar("500 3 A\n4000 1 Start\n1000 1 DPadRight\n500 1 A\n1000 3 Start\n500 1 LeftShoulder\n500 2 Start\n500 1 B\n", 20, x => x.Mando.Terminado);
+                // Los mandos que ya tienen jugador (el 1 y luego el 3) pulsan Start otra vez y no se unen.
+                Juego j = Juego.Jugar("500 3 A\n4000 1 Start\n1000 1 DPadRight\n500 1 A\n1000 1 Start\n500 3 Start\n500 1 LeftShoulder\n500 3 Start\n500 2 Start\n500 1 B\n", 20, x => x.Mando.Terminado);
                 Assert.Equal(PlayerIndex.Three, ((Jugador)j["creadorJugadores.jugador2"]).IndiceJugador);
                 Assert.Equal(PlayerIndex.Two, ((Jugador)j["creadorJugadores.jugador3"]).IndiceJugador);
                 Assert.Null(j["creadorJugadores.jugador4"]);
@@ -468,6 +497,7 @@ namespace MARVELOUSGALAXY.Tests
             Juego.EnSuProceso(this, () =>
             {
                 List<string> turnos = new List<string>();
+                Unidad nave2 = null;
                 Juego j = Juego.Jugar("500 3 A\n4000 1 Start\n1000 1 DPadRight\n500 1 A\n" + @"
 1000 2 Start
 500 1 Start
@@ -487,10 +517,15 @@ namespace MARVELOUSGALAXY.Tests
                         string t = Actual(x).Nombre + "/" + ((SelectorEspacio)Juego.Campo(LaPartida(x), "selector")).Propietario.IndiceJugador;
                         if (turnos.Count == 0 || turnos.Last() != t)
                             turnos.Add(t);
+                        // Una nave de Player 2 en (10,10), que se va con su rendicion.
+                        if (nave2 == null && Actual(x).Nombre == "Player 2")
+                            nave2 = Poner(x, Unidad.ObtenerTipoBase((GestorRecursos)x["gestorRecursos"], Unidad.TipoUnidad.Normal, Actual(x)), Actual(x), new Vector2(10, 10));
                     }
                     return x.Mando.Terminado;
                 });
                 Assert.Equal(new[] { "Player 1/One", "Player 2/Two", "Player 1/One", "Player 2/Two" }, turnos);
+                Assert.DoesNotContain(nave2, Unidades(j));
+                Assert.Equal(Partida.TipoCasilla.libre, Tablero(j)[10, 10]);
                 Partida p = LaPartida(j);
                 Assert.Equal(Partida.TipoPartida.multiPlayer, Juego.Campo(p, "tipoPartida"));
                 Assert.Equal(5, Juego.Campo(p, "turnosEnemigos"));
@@ -498,6 +533,242 @@ namespace MARVELOUSGALAXY.Tests
                 Assert.Equal("Player 1", planetas.Single(pl => pl.Posicion == new Vector2(2, 2)).Propietario.Nombre);
                 Assert.Equal(new[] { "Player 1" }, ((GestorTurnos)Juego.Campo(p, "gestor")).Jugadores.Select(x => x.Nombre));
                 Assert.Equal("creditos", j.Estado);
+            });
+        }
+
+        [Fact]
+        public void Multijugador_UnaPartidaConMenosJugadoresNoGuardaLosDeLaAnterior()
+        {
+            Juego.EnSuProceso(this, () =>
+            {
+                // Tres jugadores llegan a la eleccion de mapa y vuelven; luego juegan dos.
+                Juego j = Juego.Jugar("500 3 A\n4000 1 Start\n1000 1 DPadRight\n500 1 A\n" + @"
+1000 2 Start
+500 1 LeftShoulder
+500 3 Start
+500 1 Start
+1000 1 Back
+1000 1 A
+1000 2 Start
+500 1 Start
+1000 1 Start", 30, x => x.Mando.Terminado && Jugando(x));
+                Partida p = LaPartida(j);
+                Assert.Equal(new[] { "Player 1", "Player 2" }, ((GestorTurnos)Juego.Campo(p, "gestor")).Jugadores.Select(x => x.Nombre));
+                // El planeta del hueco 3 es de la CPU, no del Player 3 de antes.
+                Planeta planeta3 = ((List<Planeta>)Juego.Campo(p, "listaPlanetas")).Single(pl => pl.Posicion == new Vector2(2, 21));
+                Assert.Same(Juego.Campo(p, "jugadorCPU"), planeta3.Propietario);
+            });
+        }
+
+        [Fact]
+        public void Multijugador_EnElMapaGrandeCuatroCadaJugadorEmpiezaJuntoASuPlaneta()
+        {
+            Juego.EnSuProceso(this, () =>
+            {
+                Juego j = Juego.Jugar("500 3 A\n4000 1 Start\n1000 1 DPadRight\n500 1 A\n" + @"
+1000 2 Start
+500 1 LeftShoulder
+500 3 Start
+500 1 Start
+1000 1 DPadRight
+300 1 DPadRight
+300 1 DPadDown
+300 1 DPadDown
+300 1 DPadDown
+300 1 Start", 30, x => x.Mando.Terminado && Jugando(x));
+                List<Planeta> planetas = (List<Planeta>)Juego.Campo(LaPartida(j), "listaPlanetas");
+                Assert.Equal(new[] { "Player 1", "Player 2", "Player 3" }, Unidades(j).Select(u => u.Propietario.Nombre).Distinct());
+                foreach (Unidad u in Unidades(j))
+                {
+                    Vector2 planeta = planetas.Single(pl => pl.Propietario == u.Propietario).Posicion;
+                    Assert.True(Math.Abs(u.PosicionEXT.X - planeta.X) + Math.Abs(u.PosicionEXT.Y - planeta.Y) <= 4, u.Propietario.Nombre + " en " + u.PosicionEXT);
+                }
+            });
+        }
+
+        [Fact]
+        public void Minimapa_LasUnidadesSePintanEncimaDelCuadroDelAgujeroNegro()
+        {
+            Juego.EnSuProceso(this, () => Juego.Jugar("", 10, j =>
+            {
+                GraphicsDevice gd = j.Game1.GraphicsDevice;
+                Mapa mapa = new Mapa((GestorRecursos)j["gestorRecursos"]);
+                // Celdas blancas y opacas, y el panel ya desplegado.
+                Texture2D blanco = new Texture2D(gd, 128, 128);
+                blanco.SetData(Enumerable.Repeat(Color.White, 128 * 128).ToArray());
+                typeof(Mapa).GetField("mapa", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mapa, blanco);
+                typeof(Mapa).GetField("posicion", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new Vector2(128, 76));
+                // Una unidad en (3,3), dentro del cuadro de 5x5 del agujero negro de (4,4), que se recorre despues.
+                Partida.TipoCasilla[,] tablero = new Partida.TipoCasilla[50, 25];
+                tablero[3, 3] = Partida.TipoCasilla.unidad;
+                tablero[4, 4] = Partida.TipoCasilla.agujeroNegro;
+                RenderTarget2D rt = new RenderTarget2D(gd, 1280, 720);
+                gd.SetRenderTarget(rt);
+                mapa.Draw(new SpriteBatch(gd), tablero, new Vector2(50, 25), new Vector2(20, 20));
+                gd.SetRenderTarget(null);
+                // Celdas de 16x16 desde (164,150): el centro de la (3,3).
+                Color[] pixel = new Color[1];
+                rt.GetData(0, new Rectangle(164 + 3 * 16 + 8, 150 + 3 * 16 + 8, 1, 1), pixel, 0, 1);
+                Assert.Equal(Color.Red, pixel[0]);
+                return true;
+            }));
+        }
+
+        [Fact]
+        public void Selector_JuntoAlBordeNoSaltaFueraDelTableroAlDejarUnPlaneta()
+        {
+            Juego.EnSuProceso(this, () =>
+            {
+                SelectorEspacio selector = null;
+                Juego.Jugar(AUnJugador + "1000 1 Start\n1500 1 DPadRight\n", 20, x =>
+                {
+                    if (selector == null && Jugando(x) && LaPartida(x).estadoPartida == Partida.EstadoPartida.movLibre)
+                    {
+                        // Un planeta en (48,10), que ocupa las columnas 48 y 49 de 50, con el selector encima.
+                        Tablero(x)[48, 10] = Partida.TipoCasilla.planeta;
+                        selector = (SelectorEspacio)Juego.Campo(LaPartida(x), "selector");
+                        selector.Posicion = selector.PosicionAnterior = new Vector2(48, 10);
+                    }
+                    return x.Mando.Terminado;
+                });
+                Assert.Equal(new Vector2(49, 10), selector.Posicion);
+            });
+        }
+
+        [Fact]
+        public void Taller_SinTallerNoReparaNiCobra()
+        {
+            Juego.EnSuProceso(this, () =>
+            {
+                Unidad nave = null;
+                Juego j = Juego.Jugar(AUnJugador + @"
+1000 1 Start
+1500 1 Y
+500 1 DPadRight
+500 1 DPadRight
+500 1 DPadRight
+500 1 DPadRight
+500 1 A
+500 1 Y
+500 1 A", 30, x =>
+                {
+                    if (nave == null && Jugando(x) && LaPartida(x).estadoPartida == Partida.EstadoPartida.modoPlaneta)
+                        nave = NaveDañadaEnElPlaneta(x);
+                    return x.Mando.Terminado;
+                });
+                Planeta planeta = ((List<Planeta>)Juego.Campo(LaPartida(j), "listaPlanetas"))[0];
+                Assert.Equal(0, Juego.Campo(planeta, "nivelTaller"));
+                Assert.Equal("reparar", Juego.Campo(planeta, "estadoTaller").ToString());
+                Assert.Equal(60, nave.Vida);
+                Assert.Equal(10000, Actual(j).Creditos);
+                Assert.Equal(2000, Actual(j).Metal);
+            });
+        }
+
+        [Fact]
+        public void Ronda_ElAgujeroNoBorraElPlanetaBajoLaNaveYLaCPUNiAcabaEnUnAsteroideNiDuplicaOcupante()
+        {
+            Juego.EnSuProceso(this, () =>
+            {
+                Unidad a = null, b = null;
+                Juego j = Juego.Jugar(ConUnidad + "1000 1 Start\n500 1 A\n", 30, x =>
+                {
+                    if (a == null && Jugando(x) && LaPartida(x).estadoPartida == Partida.EstadoPartida.movLibre && Unidades(x).Count == 1)
+                    {
+                        Partida p = LaPartida(x);
+                        // Al pasar este turno empieza la ronda 8, la de aparicion de alienigenas.
+                        typeof(GestorTurnos).GetField("numeroTurno", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Juego.Campo(p, "gestor"), 7);
+                        // Un agujero negro en (5,2) tira de la nave del planeta (2,2), pero (3,2) esta ocupada.
+                        ((List<AgujeroNegro>)Juego.Campo(p, "listaAgujeros")).Add(new AgujeroNegro((GestorRecursos)x["gestorRecursos"], new Vector2(5, 2)));
+                        Tablero(x)[5, 2] = Partida.TipoCasilla.agujeroNegro;
+                        Tablero(x)[3, 2] = Partida.TipoCasilla.asteroide;
+                        // Pasos de 5 hacia la nave: a llega al planeta libre de la CPU (24,12) y b a un asteroide en (30,3).
+                        a = Alienigena(x, new Vector2(29, 12));
+                        b = Alienigena(x, new Vector2(35, 3));
+                        Tablero(x)[30, 3] = Partida.TipoCasilla.asteroide;
+                    }
+                    return x.Mando.Terminado;
+                });
+                Partida partida = LaPartida(j);
+                List<Planeta> planetas = (List<Planeta>)Juego.Campo(partida, "listaPlanetas");
+                Assert.Equal(8, ((GestorTurnos)Juego.Campo(partida, "gestor")).NumeroTurno);
+                Assert.Equal(Partida.TipoCasilla.unidadplaneta, Tablero(j)[2, 2]);
+                Assert.Same(Unidades(j)[0], planetas[0].UnidadActual);
+                Assert.Equal(new Vector2(35, 3), b.PosicionEXT);
+                Assert.Equal(Partida.TipoCasilla.asteroide, Tablero(j)[30, 3]);
+                Assert.Equal(new Vector2(24, 12), a.PosicionEXT);
+                Assert.Same(a, planetas.Single(pl => pl.Posicion == a.PosicionEXT).UnidadActual);
+                Assert.Single(Unidades(j), u => u.PosicionEXT == a.PosicionEXT);
+            });
+        }
+
+        [Fact]
+        public void LugarDeBatalla_SoloCuentaElPlanetaOLaEstacionDeLaBatallaQueEmpieza()
+        {
+            Juego.EnSuProceso(this, () =>
+            {
+                EstacionEspacial estacion = null;
+                object fondo = null;
+                Juego j = Juego.Jugar(ConUnidad + @"
+1000 1 DPadRight
+300 1 DPadRight
+300 1 A
+300 1 DPadLeft
+300 1 DPadLeft
+300 1 A
+300 1 B
+500 1 A
+300 1 DPadDown
+300 1 DPadDown
+300 1 DPadDown
+300 1 A
+1000 1 Start
+1500 1 Start
+300 1 Back
+1000 1 A
+1000 1 RightShoulder
+" + ACuatroCuatro + @"
+1000 1 Start
+1500 1 Start
+300 1 A
+9000 1 X
+300 1 RightShoulder
+300 1 DPadRight
+300 1 DPadRight
+300 1 DPadRight
+300 1 DPadRight
+300 1 X
+600 1 X
+6000 1 A
+1000 1 A", 80, x =>
+                {
+                    if (!Jugando(x))
+                        return false;
+                    Partida p = LaPartida(x);
+                    if (estacion == null && Unidades(x).Count == 1 && p.estadoPartida == Partida.EstadoPartida.movLibre)
+                    {
+                        GestorRecursos gr = (GestorRecursos)x["gestorRecursos"];
+                        // Otra nave propia en (5,2), que confirma sobre el planeta (2,2) de la
+                        // primera y cancela, y luego ataca a un alienigena en una estacion en (5,5).
+                        Poner(x, Unidad.ObtenerTipoBase(gr, Unidad.TipoUnidad.Normal, Actual(x)), Actual(x), new Vector2(5, 2));
+                        estacion = ((List<EstacionEspacial>)Juego.Campo(p, "listaEstaciones"))[0];
+                        Tablero(x)[(int)estacion.Posicion.X, (int)estacion.Posicion.Y] = Partida.TipoCasilla.libre;
+                        estacion.Posicion = new Vector2(5, 5);
+                        Alienigena(x, estacion.Posicion);
+                        Tablero(x)[5, 5] = Partida.TipoCasilla.unidadestacion;
+                        // Un asteroide en (4,4) con un alienigena casi destruido, para la primera nave.
+                        AsteroideEnCuatroCuatro(x);
+                    }
+                    if (fondo == null && p.estadoPartida == Partida.EstadoPartida.modoBatalla)
+                        fondo = Juego.Campo(Juego.Campo(Juego.Campo(p, "batalla"), "fondoBatalla"), "fondo");
+                    return x.Mando.Terminado;
+                });
+                GestorRecursos recursos = (GestorRecursos)j["gestorRecursos"];
+                // La batalla en la estacion se libra en el espacio, no en el planeta cancelado.
+                Assert.Same(recursos.recursosPartida.BatallaFondo, fondo);
+                // Ganar la del asteroide no da la estacion de la batalla perdida antes.
+                Assert.Equal(new Vector2(4, 4), Unidades(j).Single(u => u.Propietario == Actual(j)).PosicionEXT);
+                Assert.Same(Juego.Campo(LaPartida(j), "jugadorCPU"), estacion.Propietario);
             });
         }
     }

@@ -67,6 +67,42 @@ namespace MARVELOUSGALAXY.Tests
         }
 
         [Fact]
+        public void IA_JuntoASuBlancoGolpeaConElDañoCuerpoACuerpo()
+        {
+            Juego.EnSuProceso(this, () => Juego.Jugar("", 10, j =>
+            {
+                GestorRecursos gr = (GestorRecursos)j["gestorRecursos"];
+                Batalla b = new Batalla(j.Game1, gr);
+                Jugador cpu = new Jugador("CPU", PlayerIndex.Two, Color.Blue, Jugador.TipoJugador.xbox);
+                Jugador h = new Jugador("H", PlayerIndex.One, Color.Red, Jugador.TipoJugador.humano);
+                Unidad uc = Unidad.ObtenerTipoBase(gr, Unidad.TipoUnidad.NAVE1, cpu);
+                Unidad uh = Unidad.ObtenerTipoBase(gr, Unidad.TipoUnidad.NAVE1, h);
+                b.Inicializar(new List<Jugador> { cpu, h }, new List<Unidad> { uc, uh }, 0);
+                // La nave humana, junto a la de la CPU, que empieza.
+                Batalla.EstadoCasillaBatalla[,] tablero = (Batalla.EstadoCasillaBatalla[,])Juego.Campo(b, "tablero");
+                tablero[(int)uh.PosicionBAT.X, (int)uh.PosicionBAT.Y] = Batalla.EstadoCasillaBatalla.libre;
+                uh.PosicionBAT = uc.PosicionBAT + Vector2.UnitX;
+                tablero[(int)uh.PosicionBAT.X, (int)uh.PosicionBAT.Y] = Batalla.EstadoCasillaBatalla.unidad;
+                for (int i = 0; i < 3000 && uh.Vida == 100; i++)
+                    b.Update(frame);
+                // Cuerpo a cuerpo (AtaqueCAC 4, Blindaje 2): 10, 30 o 45; a distancia serian 5, 24 o 36.
+                Assert.Contains(100 - uh.Vida, new[] { 10, 30, 45 });
+                return true;
+            }));
+        }
+
+        [Fact]
+        public void Disparo_UnPasoMasLargoQueLaVentanaDeAjusteNoPasaDeLargoYAcaba()
+        {
+            DisparoBatalla d = new DisparoBatalla(null, null, Vector2.Zero, new Vector2(7, 0), Vector2.Zero, 1);
+            // Pasos de 40 ms: 0.56 casillas, que caen a 0.28 de la meta por cada lado.
+            GameTime lento = new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(40));
+            for (int i = 0; i < 100 && !d.DisparoAcabat; i++)
+                d.Update(lento);
+            Assert.True(d.DisparoAcabat);
+        }
+
+        [Fact]
         public void Destruccion_LaUnidadDejaElTableroYSinEnemigosLaBatallaAcaba()
         {
             Juego.EnSuProceso(this, () => ConBatalla((b, blanco, atacar) =>
