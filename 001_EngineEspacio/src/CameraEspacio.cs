@@ -38,7 +38,7 @@ namespace EngineEspacio
 
         #endregion
 
-        public Vector2 PosicioActual { get => posicionActual; set => posicionActual = value; }
+        public Vector2 PosicionActual { get => posicionActual; set => posicionActual = value; }
 
         /// <summary>
         /// Constructora sleccionando el tamaño del mapa y de las casillas que lo componen

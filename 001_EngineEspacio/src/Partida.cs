@@ -912,7 +912,7 @@ namespace EngineEspacio
             // Camera offset that puts the cell near screen point (400,300). Example: cell (10,5)
             // gives (-640 + 400, -320 + 300) = (-240, -20). The same formula recurs wherever the
             // view jumps to a cell.
-            camera.PosicioActual = new Vector2(selectorStart.X * -Partida.anchuraCasilla + 400f, selectorStart.Y * -Partida.alturaCasilla + 300f);
+            camera.PosicionActual = new Vector2(selectorStart.X * -Partida.anchuraCasilla + 400f, selectorStart.Y * -Partida.alturaCasilla + 300f);
             selector.Posicion = selectorStart;
             
             //Carga inicial de los datos de la partida
@@ -1072,7 +1072,7 @@ namespace EngineEspacio
         /// posicionOriginal stores the start cell, which is used for costs and for B-cancel. If
         /// several own units share the cell, the last one in the list wins.
         /// </summary>
-        private void MoverUndidad()
+        private void MoverUnidad()
         {
             if (BotoA())
             {
@@ -1141,14 +1141,14 @@ namespace EngineEspacio
                 if (siguiente != null)
                 {
                     selector.Posicion = siguiente.PosicionEXT;
-                    camera.PosicioActual = new Vector2(siguiente.PosicionEXT.X * -Partida.anchuraCasilla + 400f, siguiente.PosicionEXT.Y * -Partida.alturaCasilla + 300f);
+                    camera.PosicionActual = new Vector2(siguiente.PosicionEXT.X * -Partida.anchuraCasilla + 400f, siguiente.PosicionEXT.Y * -Partida.alturaCasilla + 300f);
                 }
                 else
                 {
                     if (ultima != null)
                     {
                         selector.Posicion = ultima.PosicionEXT;
-                        camera.PosicioActual = new Vector2(ultima.PosicionEXT.X * -Partida.anchuraCasilla + 400f, ultima.PosicionEXT.Y * -Partida.alturaCasilla + 300f);
+                        camera.PosicionActual = new Vector2(ultima.PosicionEXT.X * -Partida.anchuraCasilla + 400f, ultima.PosicionEXT.Y * -Partida.alturaCasilla + 300f);
                     }
                 }
             }
@@ -1179,14 +1179,14 @@ namespace EngineEspacio
                 if (ultima != null)
                 {
                     selector.Posicion = ultima.PosicionEXT;
-                    camera.PosicioActual = new Vector2(ultima.PosicionEXT.X * -Partida.anchuraCasilla + 400f, ultima.PosicionEXT.Y * -Partida.alturaCasilla + 300f);
+                    camera.PosicionActual = new Vector2(ultima.PosicionEXT.X * -Partida.anchuraCasilla + 400f, ultima.PosicionEXT.Y * -Partida.alturaCasilla + 300f);
                 }
                 else
                 {
                     if (anterior != null)
                     {
                         selector.Posicion = anterior.PosicionEXT;
-                        camera.PosicioActual = new Vector2(anterior.PosicionEXT.X * -Partida.anchuraCasilla + 400f, anterior.PosicionEXT.Y * -Partida.alturaCasilla + 300f);
+                        camera.PosicionActual = new Vector2(anterior.PosicionEXT.X * -Partida.anchuraCasilla + 400f, anterior.PosicionEXT.Y * -Partida.alturaCasilla + 300f);
                     }
                 }
             }
@@ -1232,14 +1232,14 @@ namespace EngineEspacio
                 if (siguiente != null)
                 {
                     selector.Posicion = siguiente.Posicion;
-                    camera.PosicioActual = new Vector2(siguiente.Posicion.X * -Partida.anchuraCasilla + 400f, siguiente.Posicion.Y * -Partida.alturaCasilla + 300f);
+                    camera.PosicionActual = new Vector2(siguiente.Posicion.X * -Partida.anchuraCasilla + 400f, siguiente.Posicion.Y * -Partida.alturaCasilla + 300f);
                 }
                 else
                 {
                     if (ultima != null)
                     {
                         selector.Posicion = ultima.Posicion;
-                        camera.PosicioActual = new Vector2(ultima.Posicion.X * -Partida.anchuraCasilla + 400f, ultima.Posicion.Y * -Partida.alturaCasilla + 300f);
+                        camera.PosicionActual = new Vector2(ultima.Posicion.X * -Partida.anchuraCasilla + 400f, ultima.Posicion.Y * -Partida.alturaCasilla + 300f);
                     }
                 }
             }
@@ -1268,14 +1268,14 @@ namespace EngineEspacio
                 if (ultima != null)
                 {
                     selector.Posicion = ultima.Posicion;
-                    camera.PosicioActual = new Vector2(ultima.Posicion.X * -Partida.anchuraCasilla + 400f, ultima.Posicion.Y * -Partida.alturaCasilla + 300f);
+                    camera.PosicionActual = new Vector2(ultima.Posicion.X * -Partida.anchuraCasilla + 400f, ultima.Posicion.Y * -Partida.alturaCasilla + 300f);
                 }
                 else
                 {
                     if (anterior != null)
                     {
                         selector.Posicion = anterior.Posicion;
-                        camera.PosicioActual = new Vector2(anterior.Posicion.X * -Partida.anchuraCasilla + 400f, anterior.Posicion.Y * -Partida.alturaCasilla + 300f);
+                        camera.PosicionActual = new Vector2(anterior.Posicion.X * -Partida.anchuraCasilla + 400f, anterior.Posicion.Y * -Partida.alturaCasilla + 300f);
                     }
                 }
             }
@@ -1337,18 +1337,18 @@ namespace EngineEspacio
                         EntrarPlaneta();
                         break;
                     case Partida.TipoCasilla.unidad:
-                        MoverUndidad();
+                        MoverUnidad();
                         break;
                     case Partida.TipoCasilla.unidadplaneta:
                         EntrarPlaneta();
-                        MoverUndidad();
+                        MoverUnidad();
                         break;
                     case Partida.TipoCasilla.estacion:
                         EntrarEstacion();
                         break;
                     case Partida.TipoCasilla.unidadestacion:
                         EntrarEstacion();
-                        MoverUndidad();
+                        MoverUnidad();
                         break;
                 }
             }
@@ -1374,7 +1374,7 @@ namespace EngineEspacio
                             {
                                 MASBATALLAS = true;
 
-                                camera.PosicioActual = new Vector2(u.PosicionEXT.X * -Partida.anchuraCasilla + 400f, u.PosicionEXT.Y * -Partida.alturaCasilla + 300f);
+                                camera.PosicionActual = new Vector2(u.PosicionEXT.X * -Partida.anchuraCasilla + 400f, u.PosicionEXT.Y * -Partida.alturaCasilla + 300f);
                                 selector.Posicion = u.PosicionEXT;
                                 unidadActual = u;
                                 unidadActual.EntrarBatalla = true;
@@ -2579,7 +2579,7 @@ namespace EngineEspacio
                     }
                 }
             }
-            camera.PosicioActual = new Vector2(selector.Posicion.X * -Partida.anchuraCasilla + 400f, selector.Posicion.Y * -Partida.alturaCasilla + 300f);
+            camera.PosicionActual = new Vector2(selector.Posicion.X * -Partida.anchuraCasilla + 400f, selector.Posicion.Y * -Partida.alturaCasilla + 300f);
             estadoPartida = EstadoPartida.movLibre;          
         }
 
@@ -2728,7 +2728,7 @@ namespace EngineEspacio
             {
                 // Same camera centring as elsewhere, written as a vector. Using anchuraCasilla for
                 // both axes relies on width and height both being 64.
-                camera.PosicioActual = selector.Posicion * -Partida.anchuraCasilla + new Vector2(400f,300f);
+                camera.PosicionActual = selector.Posicion * -Partida.anchuraCasilla + new Vector2(400f,300f);
             }
         }
         /// <summary>
@@ -3040,7 +3040,7 @@ namespace EngineEspacio
         private void DrawPartida(SpriteBatch spriteBatch)
         {
             spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.AlphaBlend, null, null, null, null, camera.Transformacion);
-            fondo.Draw(spriteBatch, camera.PosicioActual);
+            fondo.Draw(spriteBatch, camera.PosicionActual);
             // Large selector frame on planet cells to match the 2x2 planet art.
             if (this.tablero[(int)selector.Posicion.X, (int)selector.Posicion.Y] == TipoCasilla.planeta || this.tablero[(int)selector.Posicion.X, (int)selector.Posicion.Y] == TipoCasilla.unidadplaneta)
             {

@@ -116,7 +116,7 @@ namespace EngineEspacio
 
             edificio = Edificio.mina;
             estadoPlaneta = EstadoPlaneta.seleccion;
-            estadoLaboratiorio = EstadoLaboratorio.mejorar;
+            estadoLaboratorio = EstadoLaboratorio.mejorar;
             estadoTaller = EstadoTaller.mejorar;
             estadoFabrica = EstadoFabrica.mejorar;
             #region cargando recursos
@@ -312,7 +312,7 @@ namespace EngineEspacio
                 case Edificio.laboratorio:
                     posicionMenu = new Vector2((1280 - laboratorioM.Width) / 2, (720 - laboratorioM.Height) / 2 - 70);
 
-                    switch (estadoLaboratiorio)
+                    switch (estadoLaboratorio)
                     {
                         case EstadoLaboratorio.mejorar:
                             spriteBatch.Draw(laboratorioM, posicionMenu, Color.White);
@@ -348,7 +348,7 @@ namespace EngineEspacio
                             spriteBatch.DrawString(texto, "TOTAL POINTS: " + (nivelLaboratorio * aporteNivelLaboratorio), new Vector2((int)posicionMenu.X + 400, (int)posicionMenu.Y + 155), Color.GreenYellow);
                             spriteBatch.DrawString(texto, "ASIGNED POINTS: " + (tecDefensivo + tecOfensivo + tecVelocidad), new Vector2((int)posicionMenu.X + 400, (int)posicionMenu.Y + 190), Color.GreenYellow);
 
-                            if (estadoLaboratiorio == EstadoLaboratorio.ofensivo)
+                            if (estadoLaboratorio == EstadoLaboratorio.ofensivo)
                             {
                                 spriteBatch.DrawString(texto, "OFFENSIVE TECHNOLOGY: <" + tecOfensivo + " >", new Vector2((int)posicionMenu.X + 400, (int)posicionMenu.Y + 290), Color.GreenYellow);
                             }
@@ -356,7 +356,7 @@ namespace EngineEspacio
                             {
                                 spriteBatch.DrawString(texto, "OFFENSIVE TECHNOLOGY: " + tecOfensivo, new Vector2((int)posicionMenu.X + 400, (int)posicionMenu.Y + 290), Color.White);
                             }
-                            if (estadoLaboratiorio == EstadoLaboratorio.defensiva)
+                            if (estadoLaboratorio == EstadoLaboratorio.defensiva)
                             {
                                 spriteBatch.DrawString(texto, "DEFENSIVE TECHNOLOGY: <" + tecDefensivo + " >", new Vector2((int)posicionMenu.X + 400, (int)posicionMenu.Y + 325), Color.GreenYellow);
                             }
@@ -364,7 +364,7 @@ namespace EngineEspacio
                             {
                                 spriteBatch.DrawString(texto, "DEFENSIVE TECHNOLOGY: " + tecDefensivo, new Vector2((int)posicionMenu.X + 400, (int)posicionMenu.Y + 325), Color.White);
                             }
-                            if (estadoLaboratiorio == EstadoLaboratorio.velocidad)
+                            if (estadoLaboratorio == EstadoLaboratorio.velocidad)
                             {
                                 spriteBatch.DrawString(texto, "SPEED TECHNOLOGY: <" + tecVelocidad + " >", new Vector2((int)posicionMenu.X + 400, (int)posicionMenu.Y + 360), Color.GreenYellow);
                             }
@@ -956,7 +956,7 @@ namespace EngineEspacio
                     }
                     break;
                 case Edificio.laboratorio:
-                    switch (estadoLaboratiorio)
+                    switch (estadoLaboratorio)
                     {
                         case EstadoLaboratorio.mejorar:
                             // The laboratory tops out at level 20, which is 200 research points
@@ -973,7 +973,7 @@ namespace EngineEspacio
                             // Assignment always starts on the offensive row.
                             if (BotoY())
                             {
-                                estadoLaboratiorio = EstadoLaboratorio.ofensivo;
+                                estadoLaboratorio = EstadoLaboratorio.ofensivo;
                             }
                             break;
                         case EstadoLaboratorio.ofensivo:
@@ -996,11 +996,11 @@ namespace EngineEspacio
                             }
                             if (BotoY())
                             {
-                                estadoLaboratiorio = EstadoLaboratorio.mejorar;
+                                estadoLaboratorio = EstadoLaboratorio.mejorar;
                             }
                             if (BotoDown())
                             {
-                                estadoLaboratiorio = EstadoLaboratorio.defensiva;
+                                estadoLaboratorio = EstadoLaboratorio.defensiva;
                             }
                             break;
                         case EstadoLaboratorio.defensiva:
@@ -1020,15 +1020,15 @@ namespace EngineEspacio
                             }
                             if (BotoY())
                             {
-                                estadoLaboratiorio = EstadoLaboratorio.mejorar;
+                                estadoLaboratorio = EstadoLaboratorio.mejorar;
                             }
                             if (BotoDown())
                             {
-                                estadoLaboratiorio = EstadoLaboratorio.velocidad;
+                                estadoLaboratorio = EstadoLaboratorio.velocidad;
                             }
                             if (BotoUp())
                             {
-                                estadoLaboratiorio = EstadoLaboratorio.ofensivo;
+                                estadoLaboratorio = EstadoLaboratorio.ofensivo;
                             }
                             break;
                         case EstadoLaboratorio.velocidad:
@@ -1048,11 +1048,11 @@ namespace EngineEspacio
                             }
                             if (BotoY())
                             {
-                                estadoLaboratiorio = EstadoLaboratorio.mejorar;
+                                estadoLaboratorio = EstadoLaboratorio.mejorar;
                             }
                             if (BotoUp())
                             {
-                                estadoLaboratiorio = EstadoLaboratorio.defensiva;
+                                estadoLaboratorio = EstadoLaboratorio.defensiva;
                             }
                             break;
                     }
@@ -1208,13 +1208,13 @@ namespace EngineEspacio
                             // needed in the matching branch is nivelUnidadTecX * nivelUnidadTec.
                             // For example, the tier 2 cells need 10 * 9 = 90 points in their
                             // branch.
-                            Unidad.TipoUnidad daroIndice= Unidad.TipoUnidad.Normal;
+                            Unidad.TipoUnidad tipoSeleccionado= Unidad.TipoUnidad.Normal;
                             switch (unidad)
                             {
                                 // Cell 0 is the basic robot. It has multiplier 1 and needs no
                                 // technology, because nivelUnidadTec is 0 and every product is 0.
                                 case 0:
-                                    daroIndice = Unidad.TipoUnidad.Normal;
+                                    tipoSeleccionado = Unidad.TipoUnidad.Normal;
                                     nivelUnidadCoste =  1;
                                     nivelUnidadTec =0;
                                     nivelUnidadTecDef = 0;
@@ -1222,7 +1222,7 @@ namespace EngineEspacio
                                     nivelUnidadTecVel = 0;
                                     break;
                                 case 1:
-                                    daroIndice = Unidad.TipoUnidad.Ofensivo;
+                                    tipoSeleccionado = Unidad.TipoUnidad.Ofensivo;
                                     nivelUnidadCoste = 1;
                                     nivelUnidadTec = 1;
                                     nivelUnidadTecDef = 0;
@@ -1232,7 +1232,7 @@ namespace EngineEspacio
                                 // Second tier: 5000 * 1.25 = 6250 credits and 1000 * 1.25 = 1250
                                 // metal, and it needs 10 * 3 = 30 offensive technology.
                                 case 2:
-                                    daroIndice = Unidad.TipoUnidad.OfensivoN1;
+                                    tipoSeleccionado = Unidad.TipoUnidad.OfensivoN1;
                                     nivelUnidadCoste = 1.25f;
                                     nivelUnidadTec = 3;
                                     nivelUnidadTecDef = 0;
@@ -1240,7 +1240,7 @@ namespace EngineEspacio
                                     nivelUnidadTecVel = 0;
                                     break;
                                 case 3:
-                                    daroIndice = Unidad.TipoUnidad.OfensivoN2;
+                                    tipoSeleccionado = Unidad.TipoUnidad.OfensivoN2;
                                     nivelUnidadCoste = 1.75f;
                                     nivelUnidadTec = 9;
                                     nivelUnidadTecDef = 0;
@@ -1250,7 +1250,7 @@ namespace EngineEspacio
                                 // Top tier: 2.25 times the base cost, so 11250 credits and 2250
                                 // metal, and it needs 10 * 27 = 270 technology.
                                 case 4:
-                                    daroIndice = Unidad.TipoUnidad.OfensivoN3;
+                                    tipoSeleccionado = Unidad.TipoUnidad.OfensivoN3;
                                     nivelUnidadCoste = 2.25f;
                                     nivelUnidadTec = 27;
                                     nivelUnidadTecDef = 0;
@@ -1258,7 +1258,7 @@ namespace EngineEspacio
                                     nivelUnidadTecVel = 0;
                                     break;
                                 case 5:
-                                    daroIndice = Unidad.TipoUnidad.Defensivo;
+                                    tipoSeleccionado = Unidad.TipoUnidad.Defensivo;
                                     nivelUnidadCoste = 1;
                                     nivelUnidadTec = 1;
                                     nivelUnidadTecDef = 10;
@@ -1266,7 +1266,7 @@ namespace EngineEspacio
                                     nivelUnidadTecVel = 0;
                                     break;
                                 case 6:
-                                    daroIndice = Unidad.TipoUnidad.DefensivoN1;
+                                    tipoSeleccionado = Unidad.TipoUnidad.DefensivoN1;
                                     nivelUnidadCoste = 1.25f;
                                     nivelUnidadTec = 3;
                                     nivelUnidadTecDef = 10;
@@ -1274,7 +1274,7 @@ namespace EngineEspacio
                                     nivelUnidadTecVel = 0;
                                     break;
                                 case 7:
-                                    daroIndice = Unidad.TipoUnidad.DefensivoN2;
+                                    tipoSeleccionado = Unidad.TipoUnidad.DefensivoN2;
                                     nivelUnidadCoste = 1.75f;
                                     nivelUnidadTec = 9;
                                     nivelUnidadTecDef = 10;
@@ -1282,7 +1282,7 @@ namespace EngineEspacio
                                     nivelUnidadTecVel = 0;
                                     break;
                                 case 8:
-                                    daroIndice = Unidad.TipoUnidad.DefensivoN3;
+                                    tipoSeleccionado = Unidad.TipoUnidad.DefensivoN3;
                                     nivelUnidadCoste = 2.25f;
                                     nivelUnidadTec = 27;
                                     nivelUnidadTecDef = 10;
@@ -1290,7 +1290,7 @@ namespace EngineEspacio
                                     nivelUnidadTecVel = 0;
                                     break;
                                 case 9:
-                                    daroIndice = Unidad.TipoUnidad.Rapido;
+                                    tipoSeleccionado = Unidad.TipoUnidad.Rapido;
                                     nivelUnidadCoste = 1;
                                     nivelUnidadTec = 1;
                                     nivelUnidadTecDef = 0;
@@ -1298,7 +1298,7 @@ namespace EngineEspacio
                                     nivelUnidadTecVel = 10;
                                     break;
                                 case 10:
-                                    daroIndice = Unidad.TipoUnidad.RapidoN1;
+                                    tipoSeleccionado = Unidad.TipoUnidad.RapidoN1;
                                     nivelUnidadCoste = 1.25f;
                                     nivelUnidadTec = 3;
                                     nivelUnidadTecDef = 0;
@@ -1306,7 +1306,7 @@ namespace EngineEspacio
                                     nivelUnidadTecVel = 10;
                                     break;
                                 case 11:
-                                    daroIndice = Unidad.TipoUnidad.RapidoN2;
+                                    tipoSeleccionado = Unidad.TipoUnidad.RapidoN2;
                                     nivelUnidadCoste = 1.75f;
                                     nivelUnidadTec = 9;
                                     nivelUnidadTecDef = 0;
@@ -1314,7 +1314,7 @@ namespace EngineEspacio
                                     nivelUnidadTecVel = 10;
                                     break;
                                 case 12:
-                                    daroIndice = Unidad.TipoUnidad.RapidoN3;
+                                    tipoSeleccionado = Unidad.TipoUnidad.RapidoN3;
                                     nivelUnidadCoste = 2.25f;
                                     nivelUnidadTec = 27;
                                     nivelUnidadTecDef = 0;
@@ -1324,9 +1324,9 @@ namespace EngineEspacio
                             }
                             // The preview unit is recreated only when the selected type changes.
                             // It is not rebuilt on every frame.
-                            if (daroIndice != unidadTemporal.Tipo)
+                            if (tipoSeleccionado != unidadTemporal.Tipo)
                             {
-                                unidadTemporal = Unidad.ObtenerTipoBase(gestorRecursos, daroIndice, propietario);
+                                unidadTemporal = Unidad.ObtenerTipoBase(gestorRecursos, tipoSeleccionado, propietario);
                             }
                             // funcion de fabricacion
                             if (BotoA())
@@ -1397,7 +1397,7 @@ namespace EngineEspacio
                     if (BotoA())
                     {
                         estadoPlaneta = EstadoPlaneta.dentroEdificio;
-                        estadoLaboratiorio = EstadoLaboratorio.mejorar;
+                        estadoLaboratorio = EstadoLaboratorio.mejorar;
                         estadoTaller = EstadoTaller.mejorar;
                         estadoFabrica = EstadoFabrica.mejorar;
                     }
@@ -1598,7 +1598,7 @@ namespace EngineEspacio
         private int tecOfensivo;
         private int tecDefensivo;
         private int tecVelocidad;
-        private EstadoLaboratorio estadoLaboratiorio;
+        private EstadoLaboratorio estadoLaboratorio;
         // fabricar
         private int nivelFabrica;
         /// <summary>

@@ -365,13 +365,13 @@ namespace MARVELOUSGALAXY.Tests
                         {
                             trasCancelar = Unidades(x)[0].PosicionEXT;
                             movimientoTrasCancelar = Unidades(x)[0].MovimientoRestante;
-                            camara = ((CameraEspacio)Juego.Campo(p, "camera")).PosicioActual;
+                            camara = ((CameraEspacio)Juego.Campo(p, "camera")).PosicionActual;
                         }
                         if (e == "modoMapa")
                             trasAtajo = ((SelectorEspacio)Juego.Campo(p, "selector")).Posicion;
                     }
                     if (e == "movLibre" && estados.Count == 5)
-                        panoramica = Math.Min(panoramica, ((CameraEspacio)Juego.Campo(p, "camera")).PosicioActual.X - camara.X);
+                        panoramica = Math.Min(panoramica, ((CameraEspacio)Juego.Campo(p, "camera")).PosicionActual.X - camara.X);
                     return x.Mando.Terminado && e == "movLibre";
                 });
                 Assert.Equal(new[] { "movLibre", "modoPlaneta", "movLibre", "movUnidad", "movLibre", "modoMapa", "movLibre" }, estados);
