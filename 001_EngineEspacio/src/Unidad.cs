@@ -151,14 +151,6 @@ namespace EngineEspacio
         }
 
         /// <summary>
-        /// Misma fabrica que ObtenerTipoBase, con el nombre que usa la eleccion de naves.
-        /// </summary>
-        public static Unidad ObtenerLista(GestorRecursos gr, TipoUnidad t, Jugador j)
-        {
-            return ObtenerTipoBase(gr, t, j);
-        }
-
-        /// <summary>
         /// Grupo alienigena 0 a 4, sin propietario: la partida se lo da a la CPU. La capa que se
         /// tine es la textura en blanco y el grupo se dibuja sin tinte.
         /// </summary>

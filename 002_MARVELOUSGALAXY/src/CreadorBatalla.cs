@@ -303,31 +303,31 @@ namespace MARVELOUS_GALAXY
                                         // first type never wraps around.
                                         if (jugador1U1.Tipo - 1 >= 0)
                                         {
-                                            jugador1U1 = Unidad.ObtenerLista(gestor, jugador1U1.Tipo - 1, jugador1);
+                                            jugador1U1 = Unidad.ObtenerTipoBase(gestor, jugador1U1.Tipo - 1, jugador1);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad2:
                                         if (jugador1U2.Tipo - 1 >= 0)
                                         {
-                                            jugador1U2 = Unidad.ObtenerLista(gestor, jugador1U2.Tipo - 1, jugador1);
+                                            jugador1U2 = Unidad.ObtenerTipoBase(gestor, jugador1U2.Tipo - 1, jugador1);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad3:
                                         if (jugador1U3.Tipo - 1 >= 0)
                                         {
-                                            jugador1U3 = Unidad.ObtenerLista(gestor, jugador1U3.Tipo - 1, jugador1);
+                                            jugador1U3 = Unidad.ObtenerTipoBase(gestor, jugador1U3.Tipo - 1, jugador1);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad4:
                                         if (jugador1U4.Tipo - 1 >= 0)
                                         {
-                                            jugador1U4 = Unidad.ObtenerLista(gestor, jugador1U4.Tipo - 1, jugador1);
+                                            jugador1U4 = Unidad.ObtenerTipoBase(gestor, jugador1U4.Tipo - 1, jugador1);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad5:
                                         if (jugador1U5.Tipo - 1 >= 0)
                                         {
-                                            jugador1U5 = Unidad.ObtenerLista(gestor, jugador1U5.Tipo - 1, jugador1);
+                                            jugador1U5 = Unidad.ObtenerTipoBase(gestor, jugador1U5.Tipo - 1, jugador1);
                                         }
                                         break;
                                 }
@@ -339,31 +339,31 @@ namespace MARVELOUS_GALAXY
                                     case EstadoSeleccion.unidad1:
                                         if (jugador2U1.Tipo - 1 >= 0)
                                         {
-                                            jugador2U1 = Unidad.ObtenerLista(gestor, jugador2U1.Tipo - 1, jugador2);
+                                            jugador2U1 = Unidad.ObtenerTipoBase(gestor, jugador2U1.Tipo - 1, jugador2);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad2:
                                         if (jugador2U2.Tipo - 1 >= 0)
                                         {
-                                            jugador2U2 = Unidad.ObtenerLista(gestor, jugador2U2.Tipo - 1, jugador2);
+                                            jugador2U2 = Unidad.ObtenerTipoBase(gestor, jugador2U2.Tipo - 1, jugador2);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad3:
                                         if (jugador2U3.Tipo - 1 >= 0)
                                         {
-                                            jugador2U3 = Unidad.ObtenerLista(gestor, jugador2U3.Tipo - 1, jugador2);
+                                            jugador2U3 = Unidad.ObtenerTipoBase(gestor, jugador2U3.Tipo - 1, jugador2);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad4:
                                         if (jugador2U4.Tipo - 1 >= 0)
                                         {
-                                            jugador2U4 = Unidad.ObtenerLista(gestor, jugador2U4.Tipo - 1, jugador2);
+                                            jugador2U4 = Unidad.ObtenerTipoBase(gestor, jugador2U4.Tipo - 1, jugador2);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad5:
                                         if (jugador2U5.Tipo - 1 >= 0)
                                         {
-                                            jugador2U5 = Unidad.ObtenerLista(gestor, jugador2U5.Tipo - 1, jugador2);
+                                            jugador2U5 = Unidad.ObtenerTipoBase(gestor, jugador2U5.Tipo - 1, jugador2);
                                         }
                                         break;
                                 }
@@ -381,35 +381,35 @@ namespace MARVELOUS_GALAXY
                                         case EstadoSeleccion.unidad1:
                                             // Down steps the ship type up by one.
                                             // BerserkImpioILogico_Mejorado is the highest type
-                                            // that can be reached. ObtenerLista builds a fresh
+                                            // that can be reached. ObtenerTipoBase builds a fresh
                                             // unit for the new type, owned by the same player.
                                             if (jugador1U1.Tipo + 1 <= Unidad.TipoUnidad.BerserkImpioILogico_Mejorado)
                                             {
-                                                jugador1U1 = Unidad.ObtenerLista(gestor, jugador1U1.Tipo + 1, jugador1);
+                                                jugador1U1 = Unidad.ObtenerTipoBase(gestor, jugador1U1.Tipo + 1, jugador1);
                                             }
                                             break;
                                         case EstadoSeleccion.unidad2:
                                             if (jugador1U2.Tipo + 1 <= Unidad.TipoUnidad.BerserkImpioILogico_Mejorado)
                                             {
-                                                jugador1U2 = Unidad.ObtenerLista(gestor, jugador1U2.Tipo + 1, jugador1);
+                                                jugador1U2 = Unidad.ObtenerTipoBase(gestor, jugador1U2.Tipo + 1, jugador1);
                                             }
                                             break;
                                         case EstadoSeleccion.unidad3:
                                             if (jugador1U3.Tipo + 1 <= Unidad.TipoUnidad.BerserkImpioILogico_Mejorado)
                                             {
-                                                jugador1U3 = Unidad.ObtenerLista(gestor, jugador1U3.Tipo + 1, jugador1);
+                                                jugador1U3 = Unidad.ObtenerTipoBase(gestor, jugador1U3.Tipo + 1, jugador1);
                                             }
                                             break;
                                         case EstadoSeleccion.unidad4:
                                             if (jugador1U4.Tipo + 1 <= Unidad.TipoUnidad.BerserkImpioILogico_Mejorado)
                                             {
-                                                jugador1U4 = Unidad.ObtenerLista(gestor, jugador1U4.Tipo + 1, jugador1);
+                                                jugador1U4 = Unidad.ObtenerTipoBase(gestor, jugador1U4.Tipo + 1, jugador1);
                                             }
                                             break;
                                         case EstadoSeleccion.unidad5:
                                             if (jugador1U5.Tipo + 1 <= Unidad.TipoUnidad.BerserkImpioILogico_Mejorado)
                                             {
-                                                jugador1U5 = Unidad.ObtenerLista(gestor, jugador1U5.Tipo + 1, jugador1);
+                                                jugador1U5 = Unidad.ObtenerTipoBase(gestor, jugador1U5.Tipo + 1, jugador1);
                                             }
                                             break;
                                     }
@@ -424,31 +424,31 @@ namespace MARVELOUS_GALAXY
                                         case EstadoSeleccion.unidad1:
                                             if (jugador2U1.Tipo + 1 <= Unidad.TipoUnidad.BerserkImpioILogico_Mejorado)
                                             {
-                                                jugador2U1 = Unidad.ObtenerLista(gestor, jugador2U1.Tipo + 1, jugador2);
+                                                jugador2U1 = Unidad.ObtenerTipoBase(gestor, jugador2U1.Tipo + 1, jugador2);
                                             }
                                             break;
                                         case EstadoSeleccion.unidad2:
                                             if (jugador2U2.Tipo + 1 <= Unidad.TipoUnidad.BerserkImpioILogico_Mejorado)
                                             {
-                                                jugador2U2 = Unidad.ObtenerLista(gestor, jugador2U2.Tipo + 1, jugador2);
+                                                jugador2U2 = Unidad.ObtenerTipoBase(gestor, jugador2U2.Tipo + 1, jugador2);
                                             }
                                             break;
                                         case EstadoSeleccion.unidad3:
                                             if (jugador2U3.Tipo + 1 <= Unidad.TipoUnidad.BerserkImpioILogico_Mejorado)
                                             {
-                                                jugador2U3 = Unidad.ObtenerLista(gestor, jugador2U3.Tipo + 1, jugador2);
+                                                jugador2U3 = Unidad.ObtenerTipoBase(gestor, jugador2U3.Tipo + 1, jugador2);
                                             }
                                             break;
                                         case EstadoSeleccion.unidad4:
                                             if (jugador2U4.Tipo + 1 <= Unidad.TipoUnidad.BerserkImpioILogico_Mejorado)
                                             {
-                                                jugador2U4 = Unidad.ObtenerLista(gestor, jugador2U4.Tipo + 1, jugador2);
+                                                jugador2U4 = Unidad.ObtenerTipoBase(gestor, jugador2U4.Tipo + 1, jugador2);
                                             }
                                             break;
                                         case EstadoSeleccion.unidad5:
                                             if (jugador2U5.Tipo + 1 <= Unidad.TipoUnidad.BerserkImpioILogico_Mejorado)
                                             {
-                                                jugador2U5 = Unidad.ObtenerLista(gestor, jugador2U5.Tipo + 1, jugador2);
+                                                jugador2U5 = Unidad.ObtenerTipoBase(gestor, jugador2U5.Tipo + 1, jugador2);
                                             }
                                             break;
                                     }
@@ -558,31 +558,31 @@ namespace MARVELOUS_GALAXY
                                     case EstadoSeleccion.unidad1:
                                         if (jugador1U1.Tipo - 1 >= 0)
                                         {
-                                            jugador1U1 = Unidad.ObtenerLista(gestor, jugador1U1.Tipo - 1, jugador1);
+                                            jugador1U1 = Unidad.ObtenerTipoBase(gestor, jugador1U1.Tipo - 1, jugador1);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad2:
                                         if (jugador1U2.Tipo - 1 >= 0)
                                         {
-                                            jugador1U2 = Unidad.ObtenerLista(gestor, jugador1U2.Tipo - 1, jugador1);
+                                            jugador1U2 = Unidad.ObtenerTipoBase(gestor, jugador1U2.Tipo - 1, jugador1);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad3:
                                         if (jugador1U3.Tipo - 1 >= 0)
                                         {
-                                            jugador1U3 = Unidad.ObtenerLista(gestor, jugador1U3.Tipo - 1, jugador1);
+                                            jugador1U3 = Unidad.ObtenerTipoBase(gestor, jugador1U3.Tipo - 1, jugador1);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad4:
                                         if (jugador1U4.Tipo - 1 >= 0)
                                         {
-                                            jugador1U4 = Unidad.ObtenerLista(gestor, jugador1U4.Tipo - 1, jugador1);
+                                            jugador1U4 = Unidad.ObtenerTipoBase(gestor, jugador1U4.Tipo - 1, jugador1);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad5:
                                         if (jugador1U5.Tipo - 1 >= 0)
                                         {
-                                            jugador1U5 = Unidad.ObtenerLista(gestor, jugador1U5.Tipo - 1, jugador1);
+                                            jugador1U5 = Unidad.ObtenerTipoBase(gestor, jugador1U5.Tipo - 1, jugador1);
                                         }
                                         break;
                                 }
@@ -599,31 +599,31 @@ namespace MARVELOUS_GALAXY
                                     case EstadoSeleccion.unidad1:
                                         if (jugador2U1.Tipo - 1 >= 0)
                                         {
-                                            jugador2U1 = Unidad.ObtenerLista(gestor, jugador2U1.Tipo - 1, jugador2);
+                                            jugador2U1 = Unidad.ObtenerTipoBase(gestor, jugador2U1.Tipo - 1, jugador2);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad2:
                                         if (jugador2U2.Tipo - 1 >= 0)
                                         {
-                                            jugador2U2 = Unidad.ObtenerLista(gestor, jugador2U2.Tipo - 1, jugador2);
+                                            jugador2U2 = Unidad.ObtenerTipoBase(gestor, jugador2U2.Tipo - 1, jugador2);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad3:
                                         if (jugador2U3.Tipo - 1 >= 0)
                                         {
-                                            jugador2U3 = Unidad.ObtenerLista(gestor, jugador2U3.Tipo - 1, jugador2);
+                                            jugador2U3 = Unidad.ObtenerTipoBase(gestor, jugador2U3.Tipo - 1, jugador2);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad4:
                                         if (jugador2U4.Tipo - 1 >= 0)
                                         {
-                                            jugador2U4 = Unidad.ObtenerLista(gestor, jugador2U4.Tipo - 1, jugador2);
+                                            jugador2U4 = Unidad.ObtenerTipoBase(gestor, jugador2U4.Tipo - 1, jugador2);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad5:
                                         if (jugador2U5.Tipo - 1 >= 0)
                                         {
-                                            jugador2U5 = Unidad.ObtenerLista(gestor, jugador2U5.Tipo - 1, jugador2);
+                                            jugador2U5 = Unidad.ObtenerTipoBase(gestor, jugador2U5.Tipo - 1, jugador2);
                                         }
                                         break;
                                 }
@@ -641,31 +641,31 @@ namespace MARVELOUS_GALAXY
                                     case EstadoSeleccion.unidad1:
                                         if (jugador1U1.Tipo + 1 <= Unidad.TipoUnidad.BerserkImpioILogico_Mejorado)
                                         {
-                                            jugador1U1 = Unidad.ObtenerLista(gestor, jugador1U1.Tipo + 1, jugador1);
+                                            jugador1U1 = Unidad.ObtenerTipoBase(gestor, jugador1U1.Tipo + 1, jugador1);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad2:
                                         if (jugador1U2.Tipo + 1 <= Unidad.TipoUnidad.BerserkImpioILogico_Mejorado)
                                         {
-                                            jugador1U2 = Unidad.ObtenerLista(gestor, jugador1U2.Tipo + 1, jugador1);
+                                            jugador1U2 = Unidad.ObtenerTipoBase(gestor, jugador1U2.Tipo + 1, jugador1);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad3:
                                         if (jugador1U3.Tipo + 1 <= Unidad.TipoUnidad.BerserkImpioILogico_Mejorado)
                                         {
-                                            jugador1U3 = Unidad.ObtenerLista(gestor, jugador1U3.Tipo + 1, jugador1);
+                                            jugador1U3 = Unidad.ObtenerTipoBase(gestor, jugador1U3.Tipo + 1, jugador1);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad4:
                                         if (jugador1U4.Tipo + 1 <= Unidad.TipoUnidad.BerserkImpioILogico_Mejorado)
                                         {
-                                            jugador1U4 = Unidad.ObtenerLista(gestor, jugador1U4.Tipo + 1, jugador1);
+                                            jugador1U4 = Unidad.ObtenerTipoBase(gestor, jugador1U4.Tipo + 1, jugador1);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad5:
                                         if (jugador1U5.Tipo + 1 <= Unidad.TipoUnidad.BerserkImpioILogico_Mejorado)
                                         {
-                                            jugador1U5 = Unidad.ObtenerLista(gestor, jugador1U5.Tipo + 1, jugador1);
+                                            jugador1U5 = Unidad.ObtenerTipoBase(gestor, jugador1U5.Tipo + 1, jugador1);
                                         }
                                         break;
                                 }
@@ -683,31 +683,31 @@ namespace MARVELOUS_GALAXY
                                     case EstadoSeleccion.unidad1:
                                         if (jugador2U1.Tipo + 1 <= Unidad.TipoUnidad.BerserkImpioILogico_Mejorado)
                                         {
-                                            jugador2U1 = Unidad.ObtenerLista(gestor, jugador2U1.Tipo + 1, jugador2);
+                                            jugador2U1 = Unidad.ObtenerTipoBase(gestor, jugador2U1.Tipo + 1, jugador2);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad2:
                                         if (jugador2U2.Tipo + 1 <= Unidad.TipoUnidad.BerserkImpioILogico_Mejorado)
                                         {
-                                            jugador2U2 = Unidad.ObtenerLista(gestor, jugador2U2.Tipo + 1, jugador2);
+                                            jugador2U2 = Unidad.ObtenerTipoBase(gestor, jugador2U2.Tipo + 1, jugador2);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad3:
                                         if (jugador2U3.Tipo + 1 <= Unidad.TipoUnidad.BerserkImpioILogico_Mejorado)
                                         {
-                                            jugador2U3 = Unidad.ObtenerLista(gestor, jugador2U3.Tipo + 1, jugador2);
+                                            jugador2U3 = Unidad.ObtenerTipoBase(gestor, jugador2U3.Tipo + 1, jugador2);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad4:
                                         if (jugador2U4.Tipo + 1 <= Unidad.TipoUnidad.BerserkImpioILogico_Mejorado)
                                         {
-                                            jugador2U4 = Unidad.ObtenerLista(gestor, jugador2U4.Tipo + 1, jugador2);
+                                            jugador2U4 = Unidad.ObtenerTipoBase(gestor, jugador2U4.Tipo + 1, jugador2);
                                         }
                                         break;
                                     case EstadoSeleccion.unidad5:
                                         if (jugador2U5.Tipo + 1 <= Unidad.TipoUnidad.BerserkImpioILogico_Mejorado)
                                         {
-                                            jugador2U5 = Unidad.ObtenerLista(gestor, jugador2U5.Tipo + 1, jugador2);
+                                            jugador2U5 = Unidad.ObtenerTipoBase(gestor, jugador2U5.Tipo + 1, jugador2);
                                         }
                                         break;
                                 }
