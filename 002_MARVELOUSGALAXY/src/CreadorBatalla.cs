@@ -774,7 +774,7 @@ namespace MARVELOUS_GALAXY
                     break;
                 case EstadoCreadorBatalla.luchando:
                     batalla.Update(gameTime);
-                    // After the battle reports Ganado, a fresh press of X, B, A, Y or Start on
+                    // After the battle reports finalizada, a fresh press of X, B, A, Y or Start on
                     // either pad closes the screen. With a CPU opponent both checks read the same
                     // pad.
                     if (batalla.Estado == Batalla.EstadoBatalla.finalizada)
