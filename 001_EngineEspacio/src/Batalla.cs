@@ -23,7 +23,7 @@ namespace EngineEspacio
         public enum MovimientoIA { mover, noMover, huir }
         /// <summary>
         /// The board is 8 columns by 7 rows. Cell (x, y) is drawn at pixel (x * 128, y * 90) plus
-        /// per-sprite offsets. CameraBatalla is built from the same sizes, so change these
+        /// per-sprite offsets. The CameraEspacio is built from the same sizes, so change these
         /// together.
         /// </summary>
         public static int alturaCasilla=90, anchuraCasilla=128, tamañoTableroX=8, tamañoTableroY=7;
@@ -147,8 +147,7 @@ namespace EngineEspacio
             unidadActual = null;
             unidadEnemiga = null;
             posicionOriginal = Vector2.Zero;
-            // 128 is the same value as anchuraCasilla.
-            camera = new CameraEspacio(tamañoTableroX, tamañoTableroY, 128);
+            camera = new CameraEspacio(tamañoTableroX, tamañoTableroY, anchuraCasilla);
             selector.Posicion = Vector2.Zero;
             textoLCD = "";
             tipoArma = Arma.nula;
@@ -1324,7 +1323,7 @@ namespace EngineEspacio
                     // 31-pixel red strip, so a unit with 100 life covers the strip exactly and
                     // lost life shows as red.
                     spriteBatch.Draw(tPotenciaDisparo, new Vector2(310 - cJug1 * 42, 625), new Rectangle(1, 1, (int)(0.31f * u.Vida), 5), Color.White, 0, Vector2.Zero, 1, SpriteEffects.None, 0.9f);
-                    spriteBatch.Draw(tPotenciaDisparo, new Vector2(310 - cJug1*42, 625), new Rectangle(1, 1, (int)(31), 5), Color.Red, 0, Vector2.Zero, 1, SpriteEffects.None, 0.91f);
+                    spriteBatch.Draw(tPotenciaDisparo, new Vector2(310 - cJug1*42, 625), new Rectangle(1, 1, 31, 5), Color.Red, 0, Vector2.Zero, 1, SpriteEffects.None, 0.91f);
                     cJug1++;
                 }
                 else
@@ -1332,7 +1331,7 @@ namespace EngineEspacio
                     spriteBatch.Draw(tMarco, new Vector2(927 + cJug2 * 42, 579), null, Color.White, 0, Vector2.Zero, 1, SpriteEffects.None, 0.8f);
                     u.DibujarCaraMiniaturaBatalla(spriteBatch, new Vector2(929 + cJug2 * 42, 581));
                     spriteBatch.Draw(tPotenciaDisparo, new Vector2(929 + cJug2 * 42, 625), new Rectangle(1, 1, (int)(0.31f * u.Vida), 5), Color.White, 0, Vector2.Zero, 1, SpriteEffects.None, 0.9f);
-                    spriteBatch.Draw(tPotenciaDisparo, new Vector2(929 + cJug2 * 42, 625), new Rectangle(1, 1, (int)(31), 5), Color.Red, 0, Vector2.Zero, 1, SpriteEffects.None, 0.91f);
+                    spriteBatch.Draw(tPotenciaDisparo, new Vector2(929 + cJug2 * 42, 625), new Rectangle(1, 1, 31, 5), Color.Red, 0, Vector2.Zero, 1, SpriteEffects.None, 0.91f);
                     cJug2++;
                 }
             }

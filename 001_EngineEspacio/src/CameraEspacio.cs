@@ -109,7 +109,7 @@ namespace EngineEspacio
             }
 
             //update matriz transformacion
-            matrizTransformacion = Matrix.Identity * Matrix.CreateTranslation(new Vector3(this.posicionActual.X, posicionActual.Y, 0));
+            matrizTransformacion = Matrix.CreateTranslation(new Vector3(posicionActual.X, posicionActual.Y, 0));
         }
     }
 }

@@ -60,7 +60,7 @@ namespace EngineEspacio
             {
                 // The cut is placed 16 pixels left of and 16 below the cell origin; e.g. cell
                 // (2,1) draws at (2*anchuraCasilla-16, alturaCasilla+16).
-                spriteBatch.Draw(corte, new Vector2(posicionDestino.X * Batalla.anchuraCasilla - 16, posicionDestino.Y * Batalla.alturaCasilla + 16), new Rectangle((int)frame * 128, 0, 128, corte.Height), Color.White);
+                spriteBatch.Draw(corte, new Vector2(posicionDestino.X * Batalla.anchuraCasilla - 16, posicionDestino.Y * Batalla.alturaCasilla + 16), new Rectangle(frame * 128, 0, 128, corte.Height), Color.White);
             }
         }
     }

@@ -687,11 +687,10 @@ namespace EngineEspacio
 
             // Asteroid count is half the shorter board side, rounded down. Example: a 20x14 board
             // gives 14 / 2 = 7 asteroids. The same target is refilled every round in PasarTurno.
-            int num = (int)tam.X;
-            if (num > (int)tam.Y) 
-            {   num = (int)tam.Y;   }
-            num /= 2;
-            numeroAsteroides = num;
+            numeroAsteroides = (int)tam.X;
+            if (numeroAsteroides > (int)tam.Y)
+            {   numeroAsteroides = (int)tam.Y;   }
+            numeroAsteroides /= 2;
             turnosEnemigos = 5;
 
             switch (tipo)
@@ -2968,7 +2967,7 @@ namespace EngineEspacio
         private void DrawMenu(SpriteBatch spriteBatch)
         {
             spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.AlphaBlend);
-            spriteBatch.Draw(menu, new Vector2((float)(1280 - menu.Width), 0), null, Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.9f);
+            spriteBatch.Draw(menu, new Vector2(1280 - menu.Width, 0), null, Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.9f);
 
             spriteBatch.DrawString(gestorRecursos.recursosFuentes.TextoLCD, jugadorActual.Creditos.ToString(), new Vector2(1280 - menu.Width + 50, 460), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.8f);
             spriteBatch.DrawString(gestorRecursos.recursosFuentes.TextoLCD, jugadorActual.Metal.ToString(), new Vector2(1280 - menu.Width + 50, 492), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.8f);
@@ -3254,7 +3253,7 @@ namespace EngineEspacio
             {
                 for (int y = posMinY; y < posMaxY; y++)
                 {
-                    if (Distancia(new Vector2((float)x, (float)y), posicion) <= maxMov)
+                    if (Distancia(new Vector2(x, y), posicion) <= maxMov)
                     {
                         bool dibujarBase = false;
                         if (tablero[x, y] == TipoCasilla.planeta || tablero[x, y] == TipoCasilla.unidadplaneta)

@@ -880,7 +880,6 @@ namespace EngineEspacio
         /// </summary>
         private bool BotoUp()
         {
-            GamePadState pa = GamePad.GetState(indiceJugador);
             if ((GamePad.GetState(indiceJugador).IsButtonDown(Buttons.DPadUp) && pad.IsButtonUp(Buttons.DPadUp)) || (GamePad.GetState(indiceJugador).IsButtonDown(Buttons.LeftThumbstickUp) && pad.IsButtonUp(Buttons.LeftThumbstickUp)))
             {
                 return true;
@@ -892,7 +891,6 @@ namespace EngineEspacio
         }
         private bool BotoDown()
         {
-            GamePadState pa = GamePad.GetState(indiceJugador);
             if ((GamePad.GetState(indiceJugador).IsButtonDown(Buttons.DPadDown) && pad.IsButtonUp(Buttons.DPadDown)) || (GamePad.GetState(indiceJugador).IsButtonDown(Buttons.LeftThumbstickDown) && pad.IsButtonUp(Buttons.LeftThumbstickDown)))
             {
                 return true;
@@ -904,7 +902,6 @@ namespace EngineEspacio
         }
         private bool BotoLeft()
         {
-            GamePadState pa = GamePad.GetState(indiceJugador);
             if ((GamePad.GetState(indiceJugador).IsButtonDown(Buttons.DPadLeft) && pad.IsButtonUp(Buttons.DPadLeft)) || (GamePad.GetState(indiceJugador).IsButtonDown(Buttons.LeftThumbstickLeft) && pad.IsButtonUp(Buttons.LeftThumbstickLeft)))
             {
                 return true;
@@ -916,7 +913,6 @@ namespace EngineEspacio
         }
         private bool BotoRight()
         {
-            GamePadState pa = GamePad.GetState(indiceJugador);
             if ((GamePad.GetState(indiceJugador).IsButtonDown(Buttons.DPadRight) && pad.IsButtonUp(Buttons.DPadRight)) || (GamePad.GetState(indiceJugador).IsButtonDown(Buttons.LeftThumbstickRight) && pad.IsButtonUp(Buttons.LeftThumbstickRight)))
             {
                 return true;
